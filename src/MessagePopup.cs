@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MessagePopup : BasePopup {
+    public static MessagePopup Instance { get; private set; }
+
+    public enum eButtonStyle {
+        OK, OKCancel
+    }
+
+    public Text txtOK;
+    public Text txtCancel;
+    public Text txtMessage;
+    public Text txtTitle;
+
+    public GameObject btnCancel;
+
+    protected override void Awake()
+    {
+        base.Awake();
+        Instance = this;
+    }
+
+    public static void Show(string message) {
+        Instance.ShowMessage(message, eButtonStyle.OK, null, null);
+    }
+
+    public static void Show(string message, EventHandler onOK) {
+        Instance.ShowMessage(message, eButtonStyle.OK, onOK, null);
+    }
+
+    public static void Show(string message, eButtonStyle style, EventHandler onOK, EventHandler onCancel) {
+        Instance.ShowMessage(message, style, onOK, onCancel);
+    }
+    
+    private void ShowMessage(string message, eButtonStyle style, EventHandler onOK, EventHandler onCancel) {
+        // Handlers are added to the event, but Close clears them, so one show never carries over
+        // to the next.
+        if (onOK != null) {
+            OnOK += onOK;
+        }
+        if (onCancel != null) {
+            OnCancel += onCancel;
+        }
+        switch (style) {
+            case eButtonStyle.OK:
+                btnCancel.SetActive(false);
+                break;
+            case eButtonStyle.OKCancel:
+                btnCancel.SetActive(true);
+                break;
+        }
+        txtMessage.text = message;
+        Show();
+    }
+
+    protected override void OnBtnClose()
+    {
+        // The close button acts like Cancel, so cancel callbacks also run on close.
+        OnBtnCancel();
+    }
+}

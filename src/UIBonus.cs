@@ -1,0 +1,73 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIBonus : MonoBehaviour
+{
+	public Text txtDatePoint;
+
+	public GameObject hand;
+
+	private double dp;
+
+	public static UIBonus Instance
+	{
+		get;
+		private set;
+	}
+
+	private void Awake()
+	{
+		Instance = this;
+		base.gameObject.SetActive(false);
+	}
+
+	public void Show()
+	{
+		long @long = UserDataManager.GetLong("key_last_played", 0L);
+		// The first run only records the timestamp and grants no bonus.
+		if (@long == 0)
+		{
+			UserDataManager.SetLong("key_last_played", TimeManager.CurrentTime);
+			return;
+		}
+		// Both the time since pause and the time since last collection must be at least 60.
+		if (TimeManager.CurrentTime - TimeManager.PausedTime < 60 || TimeManager.CurrentTime - @long < 60)
+		{
+			return;
+		}
+		long num = TimeManager.CurrentTime - @long;
+		// Bonus share is num/60 * 0.0001, capped at 1. For example, 3600 gives 0.6% of Bonus. The
+		// full bonus is reached at 600000 and beyond, and the result is never below 1.
+		dp = Math.Max(1.0, (double)DataManager.Girl.Bonus * (double)Mathf.Clamp01((float)num / 60f * 0.0001f));
+		base.gameObject.SetActive(true);
+		if (!AppData.GetTutorial(0))
+		{
+			hand.SetActive(true);
+		}
+		else
+		{
+			iTween.ScaleTo(base.gameObject, iTween.Hash("x", 1.05f, "y", 1.05f, "time", 0.1f, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.easeInOutExpo));
+		}
+		IgaworksManager.Retention("Bonus", "Show");
+		IgaworksManager.FirstTimeExperience("Bonus", "Show");
+		SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Bonus", "Show", AppData.Level.ToString());
+		TapjoyUnity.Tapjoy.TrackEvent("Bonus", "Show", TimeManager.GetHour(num).ToString(), TimeManager.GetMinute(num).ToString(), "Level", AppData.Level, "Rebirth", AppData.Rebirth, "PassedTime", num);
+	}
+
+	public void OnClick()
+	{
+		// The timestamp resets only on collect, so an uncollected bonus keeps growing.
+		UserDataManager.SetLong("key_last_played", TimeManager.CurrentTime);
+		EffectManager.Instance.Effect(EffectManager.eType.Bonus);
+		GamePanel.Instance.EffectBonus(dp);
+		base.gameObject.SetActive(false);
+		AppData.SetTutorial(0, true);
+		TnkAd.Plugin.Instance.actionCompleted("Bonus");
+		IgaworksManager.Retention("Bonus", "Get");
+		IgaworksManager.FirstTimeExperience("Bonus", "Get");
+		SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Bonus", "Get", AppData.Level.ToString());
+		// Increments the stored count before it is reported.
+		TapjoyUnity.Tapjoy.TrackEvent("Bonus", "Show", string.Empty, string.Empty, "Level", AppData.Level, "Rebirth", AppData.Rebirth, "Count", ++AppData.BonusCount);
+	}
+}
