@@ -44,8 +44,8 @@ public class AndroidBackButton : MonoBehaviour
                 else if (NotePopup.Instance.Visible)
                     NotePopup.Instance.OnBtnCancel();
 
-                else if (CommonPopup.Instance.Visible)
-                    CommonPopup.Instance.OnBtnCancel();
+                else if (MessagePopup.Instance.Visible)
+                    MessagePopup.Instance.OnBtnCancel();
 
                 else if (AlbumPopup.Instance.Visible)
                     AlbumPopup.Instance.OnBtnCancel();

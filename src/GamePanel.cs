@@ -192,7 +192,7 @@ public class GamePanel : BasePanel
 				// A zero time means the skill was never used, so it is set one cooldown in the
 				// past to make the skill ready right away.
 				if (AppData.SkillTime[i] == 0)
-					AppData.SkillTime[i] = time - SkillManager.SkillCooltime[i];
+					AppData.SkillTime[i] = time - (long)SkillManager.SkillCooltime[i];
 			}
 
             if (AppData.PlayTime70 == 0)
@@ -833,7 +833,7 @@ public class GamePanel : BasePanel
         // A msg shows a popup first. Both OK and cancel claim the gift, and then the notification
         // is cleared.
         if (AppData.notification.ContainsKey("msg"))
-            CommonPopup.Instance.SetButtons(CommonPopup.eButtonStyle.Yes)
+            MessagePopup.Instance.SetButtons(MessagePopup.eButtonStyle.OK)
                 .SetTitle("GIFT")
                 .SetMessage(AppData.notification["msg"].ToString())
                 .SetOKHandler(ReceivePushGift).SetCancelHandler(ReceivePushGift).Show();

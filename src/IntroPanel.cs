@@ -102,13 +102,13 @@ public class IntroPanel : MonoBehaviour
         {
             // Declining the mobile-data download quits the app, since the game cannot continue
             // without the bundle.
-            CommonPopup.Instance
-                .SetButtons(CommonPopup.eButtonStyle.Yes)
+            MessagePopup.Instance
+                .SetButtons(MessagePopup.eButtonStyle.OK)
                 .SetTitle("DOWNLOAD")
                 .SetMessage(GoogleDocsLocalization.Instance.Get("message_additional_download"))
                 .SetOKHandler(() => StartCoroutine(AnimAssetBunble()))
                 .SetCancelHandler(() => Application.Quit())
-                .SetButtons(CommonPopup.eButtonStyle.YesNo)
+                .SetButtons(MessagePopup.eButtonStyle.OKCancel)
                 .Show();
         }
         else
@@ -124,12 +124,12 @@ public class IntroPanel : MonoBehaviour
     private IEnumerator AnimUnreachable()
     {
         yield return new WaitForSeconds(1f);
-        CommonPopup.Instance
-            .SetButtons(CommonPopup.eButtonStyle.Yes)
+        MessagePopup.Instance
+            .SetButtons(MessagePopup.eButtonStyle.OK)
             .SetTitle("MESSAGE")
             .SetMessage(GoogleDocsLocalization.Instance.Get("message_network_unreachable"))
             .SetOKHandler(() => StartCoroutine(AnimCheckCache()))
-            .SetButtons(CommonPopup.eButtonStyle.Yes)
+            .SetButtons(MessagePopup.eButtonStyle.OK)
             .Show();
     }
 

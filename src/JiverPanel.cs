@@ -19,6 +19,9 @@ public class JiverPanel : BasePanel
     {
         base.Awake();
         Instance = this;
+        Jiver.OnMessage = MessageRichText;
+        Jiver.OnSystemMessage = SystemMessageRichText;
+        Jiver.OnBroadcastMessage = BroadcastMessageRichText;
         txtChat.text = string.Empty;
         inputNickname.text = AppData.Nickname;
     }
@@ -61,12 +64,12 @@ public class JiverPanel : BasePanel
 
     public void SystemMessageRichText(JiverModel.SystemMessage message)
     {
-        txtChat.text = string.Format("{2}<color=#dd3333><color=#ff6666>[SYSTEM]</color>{0}\n", message.GetMessage(), txtChat.text);
+        txtChat.text = string.Format("{1}<color=#dd3333><color=#ff6666>[SYSTEM]</color>{0}\n", message.GetMessage(), txtChat.text);
     }
 
     public void BroadcastMessageRichText(JiverModel.BroadcastMessage message)
     {
-        txtChat.text = string.Format("{2}<color=#dd3333><color=#ff6666>[SYSTEM]</color>{0}\n", message.GetMessage(), txtChat.text);
+        txtChat.text = string.Format("{1}<color=#dd3333><color=#ff6666>[SYSTEM]</color>{0}\n", message.GetMessage(), txtChat.text);
     }
 
     private void ScrollToBottom()

@@ -32,6 +32,12 @@ public class MessagePopup : BasePopup {
     public static void Show(string message, eButtonStyle style, EventHandler onOK, EventHandler onCancel) {
         Instance.ShowMessage(message, style, onOK, onCancel);
     }
+
+    public MessagePopup SetButtons(eButtonStyle style) { btnCancel.SetActive(style == eButtonStyle.OKCancel); return this; }
+    public MessagePopup SetTitle(string title) { txtTitle.text = title; return this; }
+    public MessagePopup SetMessage(string message) { txtMessage.text = message; return this; }
+    public MessagePopup SetOKHandler(EventHandler onOK) { OnOK += onOK; return this; }
+    public MessagePopup SetCancelHandler(EventHandler onCancel) { OnCancel += onCancel; return this; }
     
     private void ShowMessage(string message, eButtonStyle style, EventHandler onOK, EventHandler onCancel) {
         // Handlers are added to the event, but Close clears them, so one show never carries over

@@ -119,7 +119,7 @@ public class TapAttack : BaseAttack
         {
             // Heart value is the attack point times the skill percentage, raised by the love-point
             // bonus; 100 attack, 20 percent and a 0.5 bonus give 30.
-            HeartPool.Instance.Spawn(AppData.AttackPoint * DataManager.Skill.Damage(5) * 0.01f * (1 + GirlManager.Instance.GetRealGirlEffect(GirlEffect.LOVE_POINT)));
+            HeartPool.Instance.Spawn(AppData.AttackPoint * DataManager.Skill.Damage(5) * 0.01f * (1 + GirlManager.Instance.GetRealGirlEffect(AppData.Real.LovePoint)));
 
             EffectManager.Instance.Effect(EffectManager.eType.SkillKiss);
         }

@@ -1,0 +1,78 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Base of the full-screen panels. A panel starts hidden; Show activates it and plays AnimShow,
+/// Hide plays AnimHide and then deactivates it. The animations must end with EndShow / EndHide.
+/// </summary>
+public class BasePanel : MonoBehaviour
+{
+	protected const float DURATION = 0.3f;
+
+	public bool Visible { get; protected set; }
+
+	protected virtual void Awake()
+	{
+	}
+
+	// A panel shown before its first frame stays shown.
+	protected virtual void Start()
+	{
+		if (!Visible)
+			Hide(true);
+	}
+
+	protected virtual void Update()
+	{
+	}
+
+	public virtual void Show()
+	{
+		BeginShow();
+		StartCoroutine(AnimShow());
+	}
+
+	public virtual void Hide()
+	{
+		Visible = false;
+		StartCoroutine(AnimHide());
+	}
+
+	public void Hide(bool immediately)
+	{
+		if (immediately)
+		{
+			Visible = false;
+			EndHide();
+		}
+		else
+			Hide();
+	}
+
+	protected virtual void BeginShow()
+	{
+		Visible = true;
+		gameObject.SetActive(true);
+	}
+
+	protected virtual void EndShow()
+	{
+	}
+
+	protected virtual void EndHide()
+	{
+		gameObject.SetActive(false);
+	}
+
+	protected virtual IEnumerator AnimShow()
+	{
+		EndShow();
+		yield break;
+	}
+
+	protected virtual IEnumerator AnimHide()
+	{
+		EndHide();
+		yield break;
+	}
+}

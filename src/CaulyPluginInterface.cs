@@ -1,0 +1,5 @@
+public interface CaulyPluginInterface
+{
+	void Initialize(string appCode);
+	void ShowCaulySquareDisplayAd();
+}

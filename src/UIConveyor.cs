@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The conveyor art; SkillManager only keeps references to it.
+public class UIConveyor : MonoBehaviour
+{
+}
