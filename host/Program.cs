@@ -19,6 +19,8 @@ public static class Program
 		for (int i = 0; i + 1 < args.Length; ++i)
 			if (args[i] == "--data")
 				data = args[i + 1];
+			else if (args[i] == "--lang")
+				EngineLoop.Language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[i + 1]);
 		Directory.CreateDirectory(data);
 		EngineLoop.DataFolder = Path.GetFullPath(data);
 		EngineLoop.Log = s => Console.WriteLine("log: " + s);
@@ -147,6 +149,15 @@ public static class Program
 					continue;
 				object[] args = ps.Length == 0 ? null : new[] { arg == null ? ps[0].DefaultValue : Convert(arg, ps[0].ParameterType) };
 				m.Invoke(c, args);
+				return;
+			}
+		}
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			PropertyInfo p = c.GetType().GetProperty(method);
+			if (p != null && p.CanWrite && arg != null)
+			{
+				p.SetValue(c, Convert(arg, p.PropertyType));
 				return;
 			}
 		}

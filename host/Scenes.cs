@@ -45,7 +45,7 @@ public static class Scenes
 	static void Localization()
 	{
 		GoogleDocsLocalization loc = Root("Localization", typeof(GoogleDocsLocalization)).GetComponent<GoogleDocsLocalization>();
-		loc.languages.AddRange(new[] { "English", "Korean", "Japanese" });
+		loc.languages.AddRange(new[] { "English", "Korean" });
 	}
 
 	static void BuildIntro()
