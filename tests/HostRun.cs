@@ -18,6 +18,18 @@ public class HostRun
 		return dir;
 	}
 
+	// A data folder whose saved prefs hold these values (strings, as UserDataManager keeps them),
+	// past the intro, so the next launch goes straight to Main.
+	public static string Seed(params (string key, string value)[] values)
+	{
+		string dir = NewData();
+		var prefs = new Dictionary<string, string> { ["key_tutorial_flag_3"] = "True" };
+		foreach (var kv in values)
+			prefs[kv.key] = kv.value;
+		File.WriteAllText(Path.Combine(dir, "prefs.json"), JsonSerializer.Serialize(prefs));
+		return dir;
+	}
+
 	public static HostRun Start(string data, params string[] commands) => StartWith("", data, commands);
 
 	public static HostRun StartWith(string args, string data, params string[] commands)

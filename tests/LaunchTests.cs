@@ -44,8 +44,7 @@ public class LaunchTests
 	[Fact]
 	public void SystemLanguagePicksTheSheetColumn()
 	{
-		string data = HostRun.NewData();
-		HostRun.Start(data, HostRun.Intro);
+		string data = HostRun.Seed();
 		var korean = HostRun.StartWith("--lang Korean", data, "wait 2", "screen");
 		var other = HostRun.StartWith("--lang French", data, "wait 2", "screen");
 		Assert.Equal("1일", korean.Text("GamePanel/txtLevel"));
