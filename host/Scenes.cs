@@ -89,7 +89,10 @@ public static class Scenes
 	static void BuildMain()
 	{
 		Localization();
-		foreach (Type t in new[] { typeof(SkillManager), typeof(HeartPool), typeof(EffectManager),
+		GameObject skill = Root("SkillManager", typeof(SkillManager));
+		skill.GetComponent<SkillManager>().tmSkill = Child(skill, "tmSkill", typeof(Image)).transform;
+		Filler.Fill(skill);
+		foreach (Type t in new[] { typeof(HeartPool), typeof(EffectManager),
 			typeof(BossEffect), typeof(UIHP), typeof(UIMessage), typeof(UINotice), typeof(UIDatePoint), typeof(UILevel), typeof(UIBonus) })
 			Filler.Fill(Root(t.Name, t));
 		Filler.Fill(Root("BackgroundManager", typeof(SpriteRenderer), typeof(BackgroundManager)));
@@ -106,7 +109,11 @@ public static class Scenes
 			Filler.Fill(Root(t.Name, t));
 		Album();
 
-		foreach (Type t in new[] { typeof(SkillPanel), typeof(GiftPanel), typeof(RealPanel), typeof(RealGirlPanel),
+		GameObject gift = Root("GiftPanel", typeof(GiftPanel));
+		gift.GetComponent<GiftPanel>().hand = Child(gift, "hand", typeof(UITutorialHand)).transform;
+		gift.GetComponent<GiftPanel>().hand.gameObject.SetActive(false);
+		Filler.Fill(gift);
+		foreach (Type t in new[] { typeof(SkillPanel), typeof(RealPanel), typeof(RealGirlPanel),
 			typeof(RebirthPanel), typeof(QuestPanel), typeof(HistoryPanel), typeof(OptionPanel), typeof(HighLowPanel), typeof(TripPanel),
 			typeof(NextLevelPanel), typeof(SpyPanel), typeof(JiverPanel) })
 			Filler.Fill(Root(t.Name, t));
@@ -136,6 +143,9 @@ public static class Scenes
 		Filler.Fill(Child(game, "UIEventTimer", typeof(UIEventTimer)));
 		Filler.Fill(Child(game, "UIBonusTimer", typeof(UIBonusTimer)));
 		Filler.Fill(game);
+		// The tutorial hands are off until the game shows them.
+		foreach (GameObject hand in panel.hands)
+			hand.SetActive(false);
 
 		GameObject dev = Root("DevPanel", typeof(DevPanel));
 		dev.GetComponent<DevPanel>().tmSkills = skills.transform;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One row of SkillPanel: skills 1..5 open when the man (skill 0) reaches SKILL_LEVEL_LIMIT.
+/// One row of SkillPanel: skills 1..5 open from their SKILL_LEVEL_LIMIT day on (Level + 1 as shown).
 /// </summary>
 public class UISkillListItem : UIListItem
 {
@@ -18,7 +18,7 @@ public class UISkillListItem : UIListItem
 
 	private bool Locked
 	{
-		get { return AppData.SkillLevel[0] < SkillManager.SKILL_LEVEL_LIMIT[index]; }
+		get { return AppData.Level + 1 < SkillManager.SKILL_LEVEL_LIMIT[index]; }
 	}
 
 	private double Price
@@ -39,7 +39,7 @@ public class UISkillListItem : UIListItem
 		txtLevel.text = string.Format("Lv.{0}", AppData.SkillLevel[index]);
 		txtDesc.text = string.Format(loc.Get(SkillManager.SKILL_NAME[index] + "_desc"), Utils.ToMetricPrefixString(DataManager.Skill.Damage(index)));
 		txtPrice.text = Utils.ToMetricPrefixString(Price);
-		txtLock.text = string.Format("Lv.{0}", SkillManager.SKILL_LEVEL_LIMIT[index]);
+		txtLock.text = string.Format("{0}{1}", SkillManager.SKILL_LEVEL_LIMIT[index], loc.Get("days"));
 		imgLock.SetActive(Locked);
 		btnUpgrade.SetActive(!Locked);
 	}
