@@ -160,6 +160,11 @@ public static class Program
 				p.SetValue(c, Convert(arg, p.PropertyType));
 				return;
 			}
+			if (c.GetType().GetField(method)?.GetValue(c) is UnityEngine.Events.UnityEvent e)
+			{
+				e.Invoke();
+				return;
+			}
 		}
 		Console.WriteLine("error: no method " + method + " on " + path);
 	}

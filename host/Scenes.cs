@@ -89,7 +89,10 @@ public static class Scenes
 	static void BuildMain()
 	{
 		Localization();
-		foreach (Type t in new[] { typeof(SkillManager), typeof(HeartPool), typeof(EffectManager),
+		GameObject skill = Root("SkillManager", typeof(SkillManager));
+		skill.GetComponent<SkillManager>().tmSkill = Child(skill, "tmSkill", typeof(Image)).transform;
+		Filler.Fill(skill);
+		foreach (Type t in new[] { typeof(HeartPool), typeof(EffectManager),
 			typeof(BossEffect), typeof(UIHP), typeof(UIMessage), typeof(UINotice), typeof(UIDatePoint), typeof(UILevel), typeof(UIBonus) })
 			Filler.Fill(Root(t.Name, t));
 		Filler.Fill(Root("BackgroundManager", typeof(SpriteRenderer), typeof(BackgroundManager)));
@@ -140,6 +143,7 @@ public static class Scenes
 		GameObject dev = Root("DevPanel", typeof(DevPanel));
 		dev.GetComponent<DevPanel>().tmSkills = skills.transform;
 		Filler.Fill(dev);
+		Child(game, "btnDev", typeof(Button)).GetComponent<Button>().onClick.AddListener(dev.GetComponent<DevPanel>().Show);
 	}
 
 	// A girl as GirlManager clones her: the body under "Girl/imgBody"; the attack is added per girl.
