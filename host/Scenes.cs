@@ -150,6 +150,7 @@ public static class Scenes
 		GameObject dev = Root("DevPanel", typeof(DevPanel));
 		dev.GetComponent<DevPanel>().tmSkills = skills.transform;
 		Filler.Fill(dev);
+		Child(game, "btnDev", typeof(Button)).GetComponent<Button>().onClick.AddListener(dev.GetComponent<DevPanel>().Show);
 	}
 
 	// A girl as GirlManager clones her: the body under "Girl/imgBody"; the attack is added per girl.
