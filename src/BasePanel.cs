@@ -15,11 +15,11 @@ public class BasePanel : MonoBehaviour
 	{
 	}
 
-	// A panel shown before its first frame stays shown.
+	// A panel shown before its first frame stays shown; the others start hidden without a hide.
 	protected virtual void Start()
 	{
 		if (!Visible)
-			Hide(true);
+			gameObject.SetActive(false);
 	}
 
 	protected virtual void Update()

@@ -879,5 +879,6 @@ public class GamePanel : BasePanel
 
         UIMessage.Instance.Show(msg, 3f);
         AppData.notification = null;
+        btnGift.SetActive(false);
     }
 }

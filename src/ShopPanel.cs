@@ -54,8 +54,7 @@ public class ShopPanel : BasePanel
             {
                 case ITEM_BIKINI_ALL:
 					AppData.SetBikiniAll();
-					// Slot 6 is refreshed, though the all-bikini id sits at Item index 7.
-					items[6].Refresh();
+					items[7].Refresh();
                     AppData.Premium = true;
                     AppData.EventBikiniTime = 0;
                     break;
