@@ -21,6 +21,8 @@ public static class Program
 				data = args[i + 1];
 			else if (args[i] == "--lang")
 				EngineLoop.Language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[i + 1]);
+			else if (args[i] == "--signin")
+				GooglePlayConnection.Declined = args[i + 1] == "no";
 		Directory.CreateDirectory(data);
 		EngineLoop.DataFolder = Path.GetFullPath(data);
 		EngineLoop.Log = s => Console.WriteLine("log: " + s);
@@ -135,6 +137,9 @@ public static class Program
 	static void Click(string path, string method, string arg)
 	{
 		GameObject go = GameObject.Find(path);
+		// A scene button may show a hidden popup or panel: its root is found inactive too.
+		if (go == null && method == "Show")
+			go = EngineLoop.SceneObjects().FirstOrDefault(o => o.transform.parent == null && o.name == path);
 		if (go == null)
 		{
 			Console.WriteLine("error: no active object " + path);
@@ -176,9 +181,13 @@ public static class Program
 		return t == typeof(GameObject) ? go : go.GetComponent(t);
 	}
 
-	// Prints the visible panels and popups, then every active Text with its path.
+	// Prints the marks that are on, the visible panels and popups, then every active Text with its path.
 	static void Screen_()
 	{
+		// A badge, lock or off mark: a bare "img" object that is on.
+		foreach (GameObject go in EngineLoop.SceneObjects())
+			if (go.activeInHierarchy && go.name.StartsWith("img") && go.GetComponents<Component>().Length == 1)
+				Console.WriteLine("mark " + PathOf(go.transform));
 		foreach (GameObject go in EngineLoop.SceneObjects())
 		{
 			if (!go.activeInHierarchy)

@@ -136,6 +136,7 @@ public static class Scenes
 		Filler.Fill(Child(game, "UIEventTimer", typeof(UIEventTimer)));
 		Filler.Fill(Child(game, "UIBonusTimer", typeof(UIBonusTimer)));
 		Filler.Fill(game);
+		panel.imgQuestNew.SetActive(false);
 
 		GameObject dev = Root("DevPanel", typeof(DevPanel));
 		dev.GetComponent<DevPanel>().tmSkills = skills.transform;

@@ -1,4 +1,4 @@
-// Stand-in for the Android Native plug-in's Google Play games: sign-in succeeds, scores and achievements
+// Stand-in for the Android Native plug-in's Google Play games: sign-in succeeds (unless declined), scores and achievements
 // kept in memory, saved games kept in savedgames.json in the data folder.
 using System;
 using System.Collections.Generic;
@@ -20,13 +20,19 @@ public class GooglePlayConnection
 	public static event Action ActionPlayerConnected;
 	public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
 
+	// Set by the host (--signin no): the player declines the first sign-in; the next one succeeds.
+	public static bool Declined;
+
 	public void connect()
 	{
-		state = GPConnectionState.STATE_CONNECTED;
-		Debug.Log("GooglePlay connected");
+		bool ok = !Declined;
+		Declined = false;
+		if (ok)
+			state = GPConnectionState.STATE_CONNECTED;
+		Debug.Log(ok ? "GooglePlay connected" : "GooglePlay sign-in declined");
 		if (ActionConnectionResultReceived != null)
-			ActionConnectionResultReceived(new GooglePlayConnectionResult { IsSuccess = true });
-		if (ActionPlayerConnected != null)
+			ActionConnectionResultReceived(new GooglePlayConnectionResult { IsSuccess = ok, code = ok ? 0 : 13 });
+		if (ok && ActionPlayerConnected != null)
 			ActionPlayerConnected();
 	}
 }

@@ -46,8 +46,8 @@ namespace UnityEngine
 		public float volume = 1f, pitch = 1f, time;
 		public bool isPlaying { get; private set; }
 
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { isPlaying = true; Debug.Log("AudioSource.Play " + name); }
+		public void Stop() { isPlaying = false; Debug.Log("AudioSource.Stop " + name); }
 		public void Pause() => isPlaying = false;
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
