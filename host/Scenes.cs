@@ -148,6 +148,7 @@ public static class Scenes
 		// The tutorial hands are off until the game shows them.
 		foreach (GameObject hand in panel.hands)
 			hand.SetActive(false);
+		panel.imgQuestNew.SetActive(false);
 
 		GameObject dev = Root("DevPanel", typeof(DevPanel));
 		dev.GetComponent<DevPanel>().tmSkills = skills.transform;
