@@ -22,6 +22,7 @@ public static class Scenes
 		damage.AddComponent<EffectDamage>();
 		EngineLoop.RegisterResource("Prefabs/Effects/Damage", damage);
 		Filler.Lengths["numberSprites"] = 10;
+		Filler.Lengths["hands"] = 7;
 	}
 
 	// A root object with its components, filled and with a "Box" child for popups.
@@ -89,7 +90,10 @@ public static class Scenes
 	static void BuildMain()
 	{
 		Localization();
-		foreach (Type t in new[] { typeof(SkillManager), typeof(HeartPool), typeof(EffectManager),
+		GameObject skill = Root("SkillManager", typeof(SkillManager));
+		skill.GetComponent<SkillManager>().tmSkill = Child(skill, "tmSkill", typeof(Image)).transform;
+		Filler.Fill(skill);
+		foreach (Type t in new[] { typeof(HeartPool), typeof(EffectManager),
 			typeof(BossEffect), typeof(UIHP), typeof(UIMessage), typeof(UINotice), typeof(UIDatePoint), typeof(UILevel), typeof(UIBonus) })
 			Filler.Fill(Root(t.Name, t));
 		Filler.Fill(Root("BackgroundManager", typeof(SpriteRenderer), typeof(BackgroundManager)));

@@ -36,9 +36,9 @@ public class NextLevelPanel : BasePanel
 
     public override void Show()
     {
+        AppData.TipCount = GoogleDocAPI.GetValue<int>("Common", 7, 3, 0);
         base.Show();
         AppData.CheckAchivements();
-        AppData.TipCount = GoogleDocAPI.GetValue<int>("Common", 7, 3, 0);
     }
 
     protected override IEnumerator AnimShow()

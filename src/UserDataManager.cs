@@ -13,6 +13,7 @@ public static class UserDataManager
 	private const string KEY_PLAY_TIME = "key_play_time";
 	private const string KEY_BONUS_TIME = "key_bonus_time";
 	private const string KEY_EVENT_START = "key_event_start";
+	private const string KEY_LAST_TICK = "key_last_tick";
 
 	private static Dictionary<string, Action<object>> handlers = new Dictionary<string, Action<object>>();
 
@@ -97,11 +98,11 @@ public static class UserDataManager
 		set { SetLong(KEY_EVENT_START, value); }
 	}
 
-	// The clock's last tick; UIBonus reads the same key for the time away.
+	// The clock's last tick (UIBonus keeps its own time of the last collection).
 	public static long LastPlayedTime
 	{
-		get { return GetLong(AppData.KEY_LAST_PLAYED); }
-		set { SetLong(AppData.KEY_LAST_PLAYED, value); }
+		get { return GetLong(KEY_LAST_TICK); }
+		set { SetLong(KEY_LAST_TICK, value); }
 	}
 
 	public class _Int

@@ -57,10 +57,10 @@ public class LaunchTests
 		string data = HostRun.NewData();
 		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		var run = HostRun.Start(data, HostRun.Intro);
-		long played = (long)run.Pref("key_last_played");
+		long played = (long)run.Pref("key_last_tick");
 		Assert.InRange(played, now, now + 60);
 		Assert.InRange(run.Pref("key_play_time"), 1, 60);
 		run = HostRun.Start(data, "wait 1", "pause 3600", "wait 1");
-		Assert.InRange((long)run.Pref("key_last_played"), now + 3600, now + 3700);
+		Assert.InRange((long)run.Pref("key_last_tick"), now + 3600, now + 3700);
 	}
 }
