@@ -131,10 +131,11 @@ public static class Program
 		Frames(2);
 	}
 
-	// Presses a button: the public method of a component on the active object at the path.
+	// Presses a button: the public method of a component on the active object at the path, or on
+	// a root object that a button may target while it is inactive (a popup's Show).
 	static void Click(string path, string method, string arg)
 	{
-		GameObject go = GameObject.Find(path);
+		GameObject go = GameObject.Find(path) ?? EngineLoop.SceneObjects().FirstOrDefault(o => o.name == path && o.transform.parent == null);
 		if (go == null)
 		{
 			Console.WriteLine("error: no active object " + path);
@@ -176,9 +177,16 @@ public static class Program
 		return t == typeof(GameObject) ? go : go.GetComponent(t);
 	}
 
-	// Prints the visible panels and popups, then every active Text with its path.
+	// Prints every shown sprite (background, girls), the visible panels and popups, then every
+	// active Text with its path.
 	static void Screen_()
 	{
+		foreach (GameObject go in EngineLoop.SceneObjects())
+		{
+			SpriteRenderer sr = go.activeInHierarchy ? go.GetComponent<SpriteRenderer>() : null;
+			if (sr != null && sr.sprite != null)
+				Console.WriteLine("sprite " + PathOf(go.transform) + ": " + sr.sprite.name);
+		}
 		foreach (GameObject go in EngineLoop.SceneObjects())
 		{
 			if (!go.activeInHierarchy)

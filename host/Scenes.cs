@@ -22,6 +22,7 @@ public static class Scenes
 		damage.AddComponent<EffectDamage>();
 		EngineLoop.RegisterResource("Prefabs/Effects/Damage", damage);
 		Filler.Lengths["numberSprites"] = 10;
+		Filler.Lengths["hands"] = 8;
 	}
 
 	// A root object with its components, filled and with a "Box" child for popups.
