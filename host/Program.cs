@@ -133,13 +133,11 @@ public static class Program
 		Frames(2);
 	}
 
-	// Presses a button: the public method of a component on the active object at the path.
+	// Presses a button: the public method of a component on the active object at the path, or on
+	// a root object that a button may target while it is inactive (a popup's Show).
 	static void Click(string path, string method, string arg)
 	{
-		GameObject go = GameObject.Find(path);
-		// A scene button may show a hidden popup or panel: its root is found inactive too.
-		if (go == null && method == "Show")
-			go = EngineLoop.SceneObjects().FirstOrDefault(o => o.transform.parent == null && o.name == path);
+		GameObject go = GameObject.Find(path) ?? EngineLoop.SceneObjects().FirstOrDefault(o => o.name == path && o.transform.parent == null);
 		if (go == null)
 		{
 			Console.WriteLine("error: no active object " + path);
@@ -186,13 +184,20 @@ public static class Program
 		return t == typeof(GameObject) ? go : go.GetComponent(t);
 	}
 
-	// Prints the marks that are on, the visible panels and popups, then every active Text with its path.
+	// Prints every shown sprite (background, girls), the marks that are on, the visible panels and
+	// popups, then every active Text with its path.
 	static void Screen_()
 	{
 		// A badge, lock or off mark: a bare "img" object that is on.
 		foreach (GameObject go in EngineLoop.SceneObjects())
 			if (go.activeInHierarchy && go.name.StartsWith("img") && go.GetComponents<Component>().Length == 1)
 				Console.WriteLine("mark " + PathOf(go.transform));
+		foreach (GameObject go in EngineLoop.SceneObjects())
+		{
+			SpriteRenderer sr = go.activeInHierarchy ? go.GetComponent<SpriteRenderer>() : null;
+			if (sr != null && sr.sprite != null)
+				Console.WriteLine("sprite " + PathOf(go.transform) + ": " + sr.sprite.name);
+		}
 		foreach (GameObject go in EngineLoop.SceneObjects())
 		{
 			if (!go.activeInHierarchy)
