@@ -137,7 +137,10 @@ public static class Program
 	// a root object that a button may target while it is inactive (a popup's Show).
 	static void Click(string path, string method, string arg)
 	{
-		GameObject go = GameObject.Find(path) ?? EngineLoop.SceneObjects().FirstOrDefault(o => o.name == path && o.transform.parent == null);
+		GameObject go = GameObject.Find(path);
+		// A scene button may show a hidden popup or panel: its root is found inactive too.
+		if (go == null && method == "Show")
+			go = EngineLoop.SceneObjects().FirstOrDefault(o => o.transform.parent == null && o.name == path);
 		if (go == null)
 		{
 			Console.WriteLine("error: no active object " + path);
