@@ -26,7 +26,7 @@ public static class Filler
 	{
 		for (; t != null && t.Assembly == typeof(Girl).Assembly; t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && Fillable(f.FieldType))
+				if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && Fillable(f.FieldType))
 					yield return f;
 	}
 

@@ -9,10 +9,6 @@ public class ChatBackDevTests
 
 	static int Count(HostRun run, string line) => run.Output.Split('\n').Count(l => l.TrimEnd('\r') == line);
 
-	// The lines of each `screen`, in order.
-	static string[][] Screens(HostRun run) => run.Output.Replace("\r", "").Split("end screen\n").SkipLast(1)
-		.Select(s => s.Split('\n').Where(l => l.StartsWith("text ") || l.StartsWith("panel ") || l.StartsWith("popup ")).ToArray()).ToArray();
-
 	[Fact]
 	public void ChatConnectsUnderTheSavedNicknameAndASentMessageComesBack()
 	{
@@ -21,7 +17,7 @@ public class ChatBackDevTests
 			"click JiverPanel/inputMessage text hello there", "click JiverPanel OnChatSubmit x",
 			"click JiverPanel OnChatSubmit x", "screen");
 		string joined = SYSTEM + "Mina" + CHANNEL;
-		Assert.Contains("text JiverPanel/txtChat: " + joined, Screens(run)[0]);
+		Assert.Contains("text JiverPanel/txtChat: " + joined, run.Screens()[0]);
 		Assert.Equal(joined + "<color=#66ffff>Mina: </color> hello there\\n", run.Text("JiverPanel/txtChat"));
 		Assert.Equal("Mina", run.Prefs["key_nickname"]);
 	}
@@ -71,7 +67,7 @@ public class ChatBackDevTests
 			"click DevPanel/grid/Cell15 OnClick", "click GamePanel OnBtnFreeCharger",
 			"back", "screen", "back", "screen", "back", "wait 1", "screen", "back", "screen");
 		string[] open = { "popup RebirthPopup", "popup FreeChargerPopup", "panel JiverPanel" };
-		var left = Screens(run).Select(screen => screen.Where(open.Contains).ToArray()).ToArray();
+		var left = run.Screens().Select(screen => screen.Where(open.Contains).ToArray()).ToArray();
 		Assert.Equal(new[] { open, open.Skip(1).ToArray(), open.Skip(2).ToArray(), new string[0] }, left);
 		Assert.Contains("panel GamePanel", run.LastScreen());
 	}

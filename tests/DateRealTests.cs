@@ -4,10 +4,6 @@ using Xunit;
 // J10-J13: dates (high-low), trips, real girls and the album.
 public class DateRealTests
 {
-	static string[][] Screens(HostRun run) => run.Output.Split("end screen").Select(c => c.Split('\n').Select(l => l.TrimEnd('\r')).ToArray()).ToArray();
-
-	static string Text(string[] screen, string path) => screen.Where(l => l.StartsWith("text " + path + ": ")).Select(l => l.Substring(path.Length + 7)).FirstOrDefault();
-
 	static string[] Menu(string panel) => new[] { "wait 2", "click AttendancePopup OnBtnOK", "click GamePanel Show " + panel, "wait 1" };
 
 	// Slot i holds girl girls[i] at level 1.
@@ -24,13 +20,13 @@ public class DateRealTests
 			script.AddRange(new[] { i % 2 == 0 ? "click HighLowPanel OnBtnHigh" : "click HighLowPanel OnBtnLow", "screen" });
 		script.AddRange(new[] { "wait 2", "screen" });
 		var run = HostRun.Start(data, script.ToArray());
-		string[][] screens = Screens(run);
+		string[][] screens = run.Screens();
 
 		// 33 girls, "???" from 31 on; the selected one's name, bikini mark and figures.
-		Assert.Equal("???", Text(screens[0], "ProposalPanel/txtName"));
-		Assert.Equal("Amy", Text(screens[1], "ProposalPanel/txtName"));
-		Assert.Equal("X", Text(screens[1], "ProposalPanel/txtBikini"));
-		Assert.Equal("1", Text(screens[1], "ProposalPanel/panelInfo/Info2/txtValue"));
+		Assert.Equal("???", HostRun.TextIn(screens[0], "ProposalPanel/txtName"));
+		Assert.Equal("Amy", HostRun.TextIn(screens[1], "ProposalPanel/txtName"));
+		Assert.Equal("X", HostRun.TextIn(screens[1], "ProposalPanel/txtBikini"));
+		Assert.Equal("1", HostRun.TextIn(screens[1], "ProposalPanel/panelInfo/Info2/txtValue"));
 		Assert.Contains("panel HighLowPanel", screens[2]);
 		Assert.Equal("0", run.Prefs["key_ticket"]);
 		Assert.Equal("1", run.Prefs["key_girl_meet_00"]);
@@ -40,7 +36,7 @@ public class DateRealTests
 		int right = 0, wrong = 0;
 		for (int i = 0; i < 6; ++i)
 		{
-			int a = int.Parse(Text(screens[2 + i], "HighLowPanel/txtNumber")), b = int.Parse(Text(screens[3 + i], "HighLowPanel/txtNumber"));
+			int a = int.Parse(HostRun.TextIn(screens[2 + i], "HighLowPanel/txtNumber")), b = int.Parse(HostRun.TextIn(screens[3 + i], "HighLowPanel/txtNumber"));
 			bool good = screens[3 + i].Contains("log: Sound puzzle_good"), bad = screens[3 + i].Contains("log: Sound puzzle_error");
 			Assert.Equal(wrong == 0, good || bad);
 			if (good || bad)
@@ -107,22 +103,22 @@ public class DateRealTests
 		var run = HostRun.Start(data, HostRun.Script(Menu("RealPanel"), new[] { "screen", "click RealPanel OnBtnBuy", "wait 3", "screen",
 			"click RealGirlPanel OnBtnGo", "wait 2", "click RealPanel/grid/Cell0 OnBtnLevelUp", "screen",
 			"click RealPanel/grid/Cell0 OnBtnSalvage", "wait 1", "screen", "click RealGirlPopup OnBtnOK", "wait 1", "screen" }));
-		string[][] screens = Screens(run);
-		Assert.Equal("1", Text(screens[0], "RealPanel/txtPrice"));
+		string[][] screens = run.Screens();
+		Assert.Equal("1", HostRun.TextIn(screens[0], "RealPanel/txtPrice"));
 		Assert.Contains("panel RealGirlPanel", screens[1]);
-		string name = Text(screens[1], "RealGirlPanel/txtName");
-		Assert.Equal(name, Text(screens[1], "RealPanel/grid/Cell0/txtName"));
-		Assert.Equal("(1/20)", Text(screens[1], "RealPanel/txtCount"));
-		Assert.Equal("99", Text(screens[1], "RealPanel/txtGem"));
-		int price = int.Parse(Text(screens[1], "RealPanel/grid/Cell0/txtPrice"));
-		Assert.StartsWith("Lv.2 ", Text(screens[2], "RealPanel/grid/Cell0/txtLevel"));
-		Assert.Equal(99 - price, int.Parse(Text(screens[2], "RealPanel/txtGem")));
-		Assert.True(int.Parse(Text(screens[2], "GamePanel/txtGift").Substring(7)) > int.Parse(Text(screens[1], "GamePanel/txtGift").Substring(7)));
-		Assert.Equal(name, Text(screens[3], "RealGirlPopup/txtName"));
-		Assert.Equal(1 + price, int.Parse(Text(screens[3], "RealGirlPopup/txtDiamond")));
-		int fee = int.Parse(Text(screens[3], "RealGirlPopup/txtCoin"));
-		Assert.Equal("Salvaged.", Text(screens[4], "UIMessage/txtMessage"));
-		Assert.Equal("(0/20)", Text(screens[4], "RealPanel/txtCount"));
+		string name = HostRun.TextIn(screens[1], "RealGirlPanel/txtName");
+		Assert.Equal(name, HostRun.TextIn(screens[1], "RealPanel/grid/Cell0/txtName"));
+		Assert.Equal("(1/20)", HostRun.TextIn(screens[1], "RealPanel/txtCount"));
+		Assert.Equal("99", HostRun.TextIn(screens[1], "RealPanel/txtGem"));
+		int price = int.Parse(HostRun.TextIn(screens[1], "RealPanel/grid/Cell0/txtPrice"));
+		Assert.StartsWith("Lv.2 ", HostRun.TextIn(screens[2], "RealPanel/grid/Cell0/txtLevel"));
+		Assert.Equal(99 - price, int.Parse(HostRun.TextIn(screens[2], "RealPanel/txtGem")));
+		Assert.True(int.Parse(HostRun.TextIn(screens[2], "GamePanel/txtGift").Substring(7)) > int.Parse(HostRun.TextIn(screens[1], "GamePanel/txtGift").Substring(7)));
+		Assert.Equal(name, HostRun.TextIn(screens[3], "RealGirlPopup/txtName"));
+		Assert.Equal(1 + price, int.Parse(HostRun.TextIn(screens[3], "RealGirlPopup/txtDiamond")));
+		int fee = int.Parse(HostRun.TextIn(screens[3], "RealGirlPopup/txtCoin"));
+		Assert.Equal("Salvaged.", HostRun.TextIn(screens[4], "UIMessage/txtMessage"));
+		Assert.Equal("(0/20)", HostRun.TextIn(screens[4], "RealPanel/txtCount"));
 		string girl = run.Prefs.Keys.Single(k => k.StartsWith("key_real_album_")).Substring(15);
 		Assert.InRange(int.Parse(girl), 0, 19);
 		Assert.Equal("0", run.Prefs["key_real_level_" + girl]);
@@ -138,17 +134,17 @@ public class DateRealTests
 		var run = HostRun.Start(data, HostRun.Script(Menu("RealPanel"), new[] { "screen", "click RealPanel OnBtnBuy", "screen",
 			"click RealPanel/grid/Cell0 OnBtnLevelUp", "screen", "click RealPanel/grid/Cell2 OnBtnLevelUp",
 			"click RealPanel/grid/Cell1 OnBtnSalvage", "wait 1", "screen", "click RealGirlPopup OnBtnOK", "wait 1", "screen" }));
-		string[][] screens = Screens(run);
+		string[][] screens = run.Screens();
 		// The fourth girl costs PRICE[3]; short of it, nothing is bought.
-		Assert.Equal("13", Text(screens[0], "RealPanel/txtPrice"));
-		Assert.Equal("Not enough diamonds.", Text(screens[1], "UIMessage/txtMessage"));
-		Assert.Equal("(3/20)", Text(screens[1], "RealPanel/txtCount"));
-		Assert.Equal("Lv.1 (MAX Lv.10)", Text(screens[2], "RealPanel/grid/Cell0/txtLevel"));
-		Assert.Equal("Lv.5 (MAX Lv.5)", Text(screens[2], "RealPanel/grid/Cell2/txtLevel"));
+		Assert.Equal("13", HostRun.TextIn(screens[0], "RealPanel/txtPrice"));
+		Assert.Equal("Not enough diamonds.", HostRun.TextIn(screens[1], "UIMessage/txtMessage"));
+		Assert.Equal("(3/20)", HostRun.TextIn(screens[1], "RealPanel/txtCount"));
+		Assert.Equal("Lv.1 (MAX Lv.10)", HostRun.TextIn(screens[2], "RealPanel/grid/Cell0/txtLevel"));
+		Assert.Equal("Lv.5 (MAX Lv.5)", HostRun.TextIn(screens[2], "RealPanel/grid/Cell2/txtLevel"));
 		// Salvaging slot 1 (bought for PRICE[1] = 3): the fee is 5^log10(13 + 3) + 35, later slots move down.
-		Assert.Equal("42", Text(screens[3], "RealGirlPopup/txtCoin"));
-		Assert.Equal("3", Text(screens[3], "RealGirlPopup/txtDiamond"));
-		Assert.Equal("7", Text(screens[4], "RealPanel/txtPrice"));
+		Assert.Equal("42", HostRun.TextIn(screens[3], "RealGirlPopup/txtCoin"));
+		Assert.Equal("3", HostRun.TextIn(screens[3], "RealGirlPopup/txtDiamond"));
+		Assert.Equal("7", HostRun.TextIn(screens[4], "RealPanel/txtPrice"));
 		Assert.Equal(new[] { 2, 5, 19 }, new[] { "key_real_count", "key_real_slot_00", "key_real_slot_01" }.Select(k => (int)run.Pref(k)));
 		Assert.Equal(new[] { 1, 0, 5 }, new[] { 5, 9, 19 }.Select(g => (int)run.Pref($"key_real_level_{g:00}")));
 		Assert.Equal(15, run.Pref("key_gem"));
@@ -158,12 +154,12 @@ public class DateRealTests
 		data = HostRun.Seed(Owned(Enumerable.Range(0, 20).ToArray()));
 		run = HostRun.Start(data, HostRun.Script(Menu("RealPanel"), new[] { "screen" },
 			Enumerable.Repeat(new[] { "screen", "swipe", "wait 1", "screen", "tap 15", "wait 1" }, 10).SelectMany(c => c).ToArray()));
-		screens = Screens(run);
-		Assert.Equal(12782.ToString("N0"), Text(screens[0], "RealPanel/txtPrice"));
-		Assert.Equal("(20/20)", Text(screens[0], "RealPanel/txtCount"));
+		screens = run.Screens();
+		Assert.Equal(12782.ToString("N0"), HostRun.TextIn(screens[0], "RealPanel/txtPrice"));
+		Assert.Equal("(20/20)", HostRun.TextIn(screens[0], "RealPanel/txtCount"));
 		int swiped = 0;
 		for (int k = 1; k < 21; k += 2)
-			if (Text(screens[k], "UIHP/txtName").StartsWith("Real "))
+			if (HostRun.TextIn(screens[k], "UIHP/txtName").StartsWith("Real "))
 			{
 				Assert.Contains("log: Sound heart_get", screens[k + 1]);
 				swiped++;
@@ -177,9 +173,9 @@ public class DateRealTests
 		string data = HostRun.Seed(("key_real_album_03", "1"), ("key_real_album_20", "1"), ("key_real_album_26", "1"));
 		var run = HostRun.Start(data, "wait 2", "click AlbumPopup Show", "wait 1", "screen",
 			"click AlbumPopup/toggleGroup/Toggle2 isOn true", "screen", "click AlbumPopup/toggleGroup/Toggle3 isOn true", "screen");
-		string[][] screens = Screens(run);
-		string[] Names(int k) => Enumerable.Range(0, 8).Select(i => Text(screens[k], $"AlbumPopup/tmGrid/Item{i}/txtName")).ToArray();
-		Assert.Equal("Models", Text(screens[0], "AlbumPopup/toggleGroup/Toggle2/Label"));
+		string[][] screens = run.Screens();
+		string[] Names(int k) => Enumerable.Range(0, 8).Select(i => HostRun.TextIn(screens[k], $"AlbumPopup/tmGrid/Item{i}/txtName")).ToArray();
+		Assert.Equal("Models", HostRun.TextIn(screens[0], "AlbumPopup/toggleGroup/Toggle2/Label"));
 		Assert.Equal(new[] { "???", "???", "???", "Angel 4", "???", "???", "???", "???" }, Names(0));
 		Assert.Equal(new[] { "???", "???", "???", "???", "Model 5", "???", "???", "???" }, Names(1));
 		Assert.Equal(new[] { "???", "???", "Star 3", "???", "???", "???", "???", "???" }, Names(2));

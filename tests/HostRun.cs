@@ -64,6 +64,14 @@ public class HostRun
 
 	public double Pref(string key, double def = 0) => Prefs.TryGetValue(key, out string v) ? double.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : def;
 
+	// What was printed up to the end of each `screen` command, a line array each.
+	public string[][] Screens() => Output.Replace("\r", "").Split("end screen\n").SkipLast(1).Select(s => s.Split('\n')).ToArray();
+
+	public static string TextIn(string[] screen, string path) => screen.Where(l => l.StartsWith("text " + path + ": ")).Select(l => l.Substring(path.Length + 7)).FirstOrDefault();
+
+	// The text at path in the nth `screen`.
+	public string Text(int n, string path) => TextIn(Screens()[n], path);
+
 	// The lines of the last `screen` command.
 	public string[] LastScreen()
 	{

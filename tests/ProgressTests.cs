@@ -8,8 +8,8 @@ public class ProgressTests
 	// Screen k of a run (from the end when negative): what was printed up to its "end screen".
 	static string Screen(HostRun run, int k)
 	{
-		string[] parts = run.Output.Replace("\r", "").Split("end screen");
-		return parts[k < 0 ? parts.Length - 1 + k : k];
+		string[][] screens = run.Screens();
+		return string.Join("\n", screens[k < 0 ? screens.Length + k : k]);
 	}
 
 	// The marks (badges, locks, off marks) that are on in screen k.
@@ -184,7 +184,7 @@ public class ProgressTests
 		Assert.Contains("log: AudioSource.Play bgm", Screen(run, 0));
 		Assert.Contains("log: Sound laugh", Screen(run, 0));
 		Assert.Contains("log: AudioSource.Stop bgm", Screen(run, 0));
-		Assert.DoesNotContain("log: Sound ", Screen(run, 1));
+		Assert.DoesNotContain("log: Sound ", run.Output.Substring(run.Output.LastIndexOf("end screen")));
 		Assert.True(run.Pref("key_date_count") >= 1);
 
 		run = HostRun.Start(data, "wait 2", "tap 3", "wait 1");
