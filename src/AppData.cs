@@ -20,8 +20,7 @@ public class AppData
 	public const string ATLAS_UI = "Atlas/AtlasUI";
 
 	/// <summary>
-	/// These counts are read when Keys is first built, so they must be filled in before that first
-	/// access.
+	/// These counts are read each time Keys is built, so they must be filled in before it is read.
 	/// </summary>
 	public static int ItemCount = 0;
 	public static int QuestCount = 0;
@@ -146,12 +145,16 @@ public class AppData
 	}
 
 	/// <summary>
-	/// Until a name is saved, each read returns a new random default, such as "User48213". Set it
-	/// once to keep it stable.
+	/// Until a name is typed, the first read saves a random default, such as "User48213".
 	/// </summary>
 	public static string Nickname
 	{
-		get { return UserDataManager.GetString(KEY_NICKNAME, string.Format("User{0}", Random.Range(100, 10000000))); }
+		get
+		{
+			if (!PlayerPrefs.HasKey(KEY_NICKNAME))
+				Nickname = string.Format("User{0}", Random.Range(100, 10000000));
+			return UserDataManager.GetString(KEY_NICKNAME);
+		}
 		set { UserDataManager.SetString(KEY_NICKNAME, value); }
 	}
 
@@ -221,14 +224,12 @@ public class AppData
 	private static List<string> keys = null;
 
 	/// <summary>
-	/// The list is built once and cached. Later changes to LevelMax, RealCount, RealSlot, ItemCount
-	/// or QuestCount do not add keys until the cache is cleared. A key missing from this list is
-	/// left out of whatever reads Keys.
+	/// The list is built on every read, so it follows LevelMax, RealCount, RealSlot, ItemCount and
+	/// QuestCount. A key missing from this list is left out of whatever reads Keys.
 	/// </summary>
 	public static List<string> Keys
 	{
 		get {
-			if(keys == null)
 			{
 				keys = new List<string>();
 				keys.Add(KEY_COIN);
@@ -254,13 +255,14 @@ public class AppData
 				keys.Add(KEY_NOTE_COUNT);
 				keys.Add(KEY_GIFT_LEVELUP);
 				// There are five skill slots, indices 0 to 4. Each slot has a count, a time and a
-				// level key.
+				// level key; skill 5 has a level only.
 				for(int i = 0; i < 5; ++i)
 				{
 					keys.Add(string.Format(KEY_SKILL_COUNT, i));
 					keys.Add(string.Format(KEY_SKILL_TIME, i));
 					keys.Add(string.Format(KEY_SKILL_LEVEL, i));
 				}
+				keys.Add(string.Format(KEY_SKILL_LEVEL, 5));
 				keys.Add(KEY_DATE_COUNT);
 				for (int i = 0; i < AppData.TUTORIAL_END; ++i)
 				{
@@ -283,6 +285,7 @@ public class AppData
 				for(int i = 0; i < (LevelMax + 1) / 10; ++i)
 				{
 					keys.Add(string.Format(KEY_LEVEL_HISTORY, i));
+					keys.Add(string.Format(KEY_LEVEL_HISTORY_PREV, i));
 					keys.Add(string.Format(KEY_LEVEL_HISTORY_BEST, i));
 				}
 				keys.Add(KEY_REAL_COUNT);
@@ -294,9 +297,9 @@ public class AppData
 					keys.Add(string.Format(KEY_REAL_LEVEL, RealSlot[i]));
 					keys.Add(string.Format(KEY_REAL_ALBUM, RealSlot[i]));
 				}
-				// Girls 20 to 29 have fixed level and album keys, whether or not they sit in a
+				// Girls 20 to 31 have fixed level and album keys, whether or not they sit in a
 				// slot.
-				for(int i = RealGirlCount; i < OriginalGirlCount; ++i)
+				for(int i = RealGirlCount; i <= OpenedGirlCount; ++i)
 				{
 					keys.Add(string.Format(KEY_REAL_LEVEL, i));
 					keys.Add(string.Format(KEY_REAL_ALBUM, i));

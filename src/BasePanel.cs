@@ -11,6 +11,8 @@ public class BasePanel : MonoBehaviour
 
 	public bool Visible { get; protected set; }
 
+	private Coroutine hiding;
+
 	protected virtual void Awake()
 	{
 	}
@@ -26,8 +28,11 @@ public class BasePanel : MonoBehaviour
 	{
 	}
 
+	// A show ends a hide still running, so a panel reopened at once stays on.
 	public virtual void Show()
 	{
+		if (hiding != null)
+			StopCoroutine(hiding);
 		BeginShow();
 		StartCoroutine(AnimShow());
 	}
@@ -35,7 +40,7 @@ public class BasePanel : MonoBehaviour
 	public virtual void Hide()
 	{
 		Visible = false;
-		StartCoroutine(AnimHide());
+		hiding = StartCoroutine(AnimHide());
 	}
 
 	public void Hide(bool immediately)

@@ -76,12 +76,16 @@ public class GirlManager : MonoBehaviour
 		return girls[index];
 	}
 
+	// All real girls load at once in sheet order, so names and album places don't depend on who asks first.
 	public RealGirlData GetRealGirl(int index)
 	{
-		if (realGirls[index] == null)
+		if (realGirls[0] == null)
 		{
-			realGirls[index] = new RealGirlData();
-			realGirls[index].InitWithDocs(index + 2);
+			for (int i = 0; i < realGirls.Length; ++i)
+			{
+				realGirls[i] = new RealGirlData();
+				realGirls[i].InitWithDocs(i + 2);
+			}
 		}
 		return realGirls[index];
 	}

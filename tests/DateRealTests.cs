@@ -128,6 +128,19 @@ public class DateRealTests
 	}
 
 	[Fact]
+	public void ABoughtRealGirlKeepsHerNameAtTheNextLaunch()
+	{
+		// Girl 14, the last one left, is the seventh of her group on the sheet.
+		var owned = Owned(Enumerable.Range(0, 20).Where(g => g != 14).ToArray());
+		string data = HostRun.Seed(owned.Append(("key_gem", "100000")).ToArray());
+		var run = HostRun.Start(data, HostRun.Script(Menu("RealPanel"), new[] { "click RealPanel OnBtnBuy", "wait 3", "screen" }));
+		Assert.Equal("14", run.Prefs["key_real_slot_19"]);
+		Assert.Equal("Idol 7", HostRun.TextIn(run.Screens()[0], "RealGirlPanel/txtName"));
+		run = HostRun.Start(data, HostRun.Script(Menu("RealPanel"), new[] { "screen" }));
+		Assert.Equal("Idol 7", HostRun.TextIn(run.Screens()[0], "RealPanel/grid/Cell19/txtName"));
+	}
+
+	[Fact]
 	public void RealGirlPricesLevelCapAndSalvageClosesTheSlots()
 	{
 		string data = HostRun.Seed(Owned(5, 9, 19).Append(("key_real_level_19", "5")).Append(("key_gem", "12")).Append(("key_coin", "1000")).ToArray());

@@ -142,12 +142,15 @@ public class ProgressTests
 	[Fact]
 	public void CloudSaveBringsEveryKeyBackAfterTheDataIsWiped()
 	{
-		var values = new[] { ("key_level", "12"), ("key_level_max", "12"), ("key_gem", "7"), ("key_date_point", "1234.5"),
-			("key_skill_time_01", "1700000000"), ("key_push_message", "False"), ("key_nickname", "Bo b\tx"),
-			("key_level_history_0", "3725"), ("key_real_count", "1"), ("key_real_slot_00", "4"), ("key_real_level_04", "3"), ("key_quest_level_03", "2") };
-		string data = HostRun.Seed(values.Append(("key_tutorial", "3")).ToArray());
+		var values = new[] { ("key_level", "12"), ("key_level_max", "12"), ("key_date_point", "1234.5"),
+			("key_skill_time_01", "1700000000"), ("key_skill_level_05", "1"), ("key_push_message", "False"), ("key_nickname", "Bo b\tx"),
+			("key_level_history_0", "3725"), ("key_level_history_prev0", "4000"), ("key_real_slot_00", "4"), ("key_real_level_04", "3"),
+			("key_real_level_30", "1"), ("key_real_album_30", "1"), ("key_quest_level_03", "2") };
+		string data = HostRun.Seed(values.Append(("key_tutorial", "3")).Append(("key_gem", "100")).Append(("key_real_count", "1")).ToArray());
+		// The purchase saves again, with the second girl's slot, level and album.
 		var run = HostRun.Start(data, HostRun.Script(new[] { "wait 2", "click GamePanel Show OptionPanel", "wait 1" }, Options(5),
-			new[] { "click CloudPopup OnBtnSave", "wait 1", "click DevPanel Show", "wait 1", "click DevPanel/grid/Cell7 OnClick" }));
+			new[] { "click CloudPopup OnBtnSave", "wait 1", "click GamePanel Show RealPanel", "wait 1", "click RealPanel OnBtnBuy", "wait 2",
+				"click DevPanel Show", "wait 1", "click DevPanel/grid/Cell7 OnClick" }));
 		Assert.Contains("log: GooglePlay snapshot saved: save", run.Output);
 		Assert.Contains("log: Application.Quit", run.Output);
 		Assert.Empty(run.Prefs);
@@ -159,6 +162,10 @@ public class ProgressTests
 		Assert.Contains("log: Application.Quit", run.Output);
 		foreach (var (key, value) in values)
 			Assert.Equal(value, run.Prefs[key]);
+		Assert.Equal("2", run.Prefs["key_real_count"]);
+		string girl = run.Prefs["key_real_slot_01"];
+		Assert.Equal("1", run.Prefs[$"key_real_level_{int.Parse(girl):00}"]);
+		Assert.Equal("1", run.Prefs[$"key_real_album_{int.Parse(girl):00}"]);
 		Assert.True(run.Pref("key_last_saved") > 0);
 		run = HostRun.Start(data, "wait 2", "screen");
 		Assert.Equal("13 day", run.Text("GamePanel/txtLevel"));
