@@ -23,6 +23,8 @@ public static class Program
 				EngineLoop.Language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[i + 1]);
 			else if (args[i] == "--signin")
 				GooglePlayConnection.Declined = args[i + 1] == "no";
+			else if (args[i] == "--net")
+				EngineLoop.Reachability = Network(args[i + 1]);
 		Directory.CreateDirectory(data);
 		EngineLoop.DataFolder = Path.GetFullPath(data);
 		EngineLoop.Log = s => Console.WriteLine("log: " + s);
@@ -100,6 +102,10 @@ public static class Program
 				OneSignal.Receive("push", extra);
 				Frames(1);
 				break;
+			case "net":
+				EngineLoop.Reachability = Network(a[1]);
+				Frames(1);
+				break;
 			case "screen":
 				Screen_();
 				break;
@@ -107,6 +113,14 @@ public static class Program
 				Console.WriteLine("error: unknown command " + a[0]);
 				break;
 		}
+	}
+
+	// The device's network: wifi, carrier (mobile data) or none.
+	static NetworkReachability Network(string net)
+	{
+		if (net == "none")
+			return NetworkReachability.NotReachable;
+		return net == "carrier" ? NetworkReachability.ReachableViaCarrierDataNetwork : NetworkReachability.ReachableViaLocalAreaNetwork;
 	}
 
 	static void Frames(int n)

@@ -2,6 +2,7 @@
 // serialized reference that is still empty is filled by Filler; only what the code looks up by
 // structure or by name is built here by hand.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -26,7 +27,21 @@ public static class Scenes
 		Filler.Lengths["objChecks"] = 7;
 	}
 
-	// A root object with its components, filled and with a "Box" child for popups.
+	// The fixed labels that no code sets: a root's title and captions, with their sheet keys.
+	static readonly Dictionary<string, string[]> Labels = new Dictionary<string, string[]>
+	{
+		["SkillPanel"] = new[] { "txtTitle", "title_skill" }, ["GiftPanel"] = new[] { "txtTitle", "title_gift" },
+		["RealPanel"] = new[] { "txtTitle", "title_real" }, ["RebirthPanel"] = new[] { "txtTitle", "title_rebirth" },
+		["QuestPanel"] = new[] { "txtTitle", "title_quest" }, ["HistoryPanel"] = new[] { "txtTitle", "title_history" },
+		["OptionPanel"] = new[] { "txtTitle", "title_option" }, ["TripPanel"] = new[] { "txtTitle", "title_trip" },
+		["ShopPanel"] = new[] { "txtTitle", "title_shop" }, ["ProposalPanel"] = new[] { "txtTitle", "title_date" },
+		["JiverPanel"] = new[] { "txtTitle", "title_chat" }, ["AlbumPopup"] = new[] { "txtTitle", "title_album" },
+		["AttendancePopup"] = new[] { "txtTitle", "title_attendance" }, ["FreeChargerPopup"] = new[] { "txtTitle", "title_free_charger" },
+		["ExitPopup"] = new[] { "txtTitle", "title_exit" }, ["EventPopup"] = new[] { "txtTitle", "title_event" },
+		["CloudPopup"] = new[] { "txtTitle", "title_cloud", "txtSave", "button_save", "txtLoad", "button_load" },
+	};
+
+	// A root object with its components and fixed labels, and a "Box" child for popups.
 	static GameObject Root(string name, params Type[] types)
 	{
 		GameObject go = new GameObject(name);
@@ -34,6 +49,10 @@ public static class Scenes
 			go.AddComponent(t);
 		if (typeof(BasePopup).IsAssignableFrom(types[types.Length - 1]))
 			Child(go, "Box");
+		string[] labels;
+		if (Labels.TryGetValue(name, out labels))
+			for (int i = 0; i < labels.Length; i += 2)
+				Child(go, labels[i], typeof(Text), typeof(LocalizedText)).GetComponent<LocalizedText>().key = labels[i + 1];
 		return go;
 	}
 
@@ -94,6 +113,7 @@ public static class Scenes
 		GameObject skill = Root("SkillManager", typeof(SkillManager));
 		skill.GetComponent<SkillManager>().tmSkill = Child(skill, "tmSkill", typeof(Image)).transform;
 		Filler.Fill(skill);
+		skill.GetComponent<SkillManager>().imgObesession.SetActive(false);
 		foreach (Type t in new[] { typeof(HeartPool), typeof(EffectManager),
 			typeof(BossEffect), typeof(UIHP), typeof(UIMessage), typeof(UINotice), typeof(UIDatePoint), typeof(UILevel), typeof(UIBonus) })
 			Filler.Fill(Root(t.Name, t));
@@ -117,8 +137,11 @@ public static class Scenes
 		Filler.Fill(gift);
 		foreach (Type t in new[] { typeof(SkillPanel), typeof(RealPanel), typeof(RealGirlPanel),
 			typeof(RebirthPanel), typeof(QuestPanel), typeof(HistoryPanel), typeof(OptionPanel), typeof(HighLowPanel), typeof(TripPanel),
-			typeof(NextLevelPanel), typeof(SpyPanel), typeof(JiverPanel) })
+			typeof(NextLevelPanel), typeof(JiverPanel) })
 			Filler.Fill(Root(t.Name, t));
+		GameObject spy = Root("SpyPanel", typeof(SpyPanel));
+		Filler.Fill(spy);
+		spy.GetComponent<SpyPanel>().imgNote.SetActive(false);
 		Polaroid();
 		Shop();
 		GameObject proposal = Root("ProposalPanel", typeof(ProposalPanel));
@@ -144,10 +167,17 @@ public static class Scenes
 		}
 		Filler.Fill(Child(game, "UIEventTimer", typeof(UIEventTimer)));
 		Filler.Fill(Child(game, "UIBonusTimer", typeof(UIBonusTimer)));
+		// The note button is off until the note slides in.
+		GameObject note = Child(game, "btnNote", typeof(Button));
+		note.GetComponent<Button>().onClick.AddListener(panel.OnBtnNote);
+		note.SetActive(false);
+		panel.btnNote = note.transform;
 		Filler.Fill(game);
-		// The tutorial hands are off until the game shows them.
+		// The tutorial hands and the menus' new marks are off until the game shows them.
 		foreach (GameObject hand in panel.hands)
 			hand.SetActive(false);
+		foreach (UIMenuButton menu in panel.btnMenu)
+			menu.imgNew.SetActive(false);
 		panel.imgQuestNew.SetActive(false);
 
 		GameObject dev = Root("DevPanel", typeof(DevPanel));

@@ -30,6 +30,31 @@ public class LaunchTests
 	}
 
 	[Fact]
+	public void OnMobileDataTheDownloadAsksFirstAndALaterOfflineLaunchLoadsFromTheCache()
+	{
+		string data = HostRun.NewData();
+		var run = HostRun.StartWith("--net carrier", data, HostRun.Script(HostRun.Intro, new[] { "screen", "click MessagePopup OnBtnCancel", "wait 1" }));
+		Assert.Equal("DOWNLOAD", run.Text("MessagePopup/txtTitle"));
+		Assert.Contains("log: Application.Quit", run.Output);
+		Assert.DoesNotContain("panel GamePanel", run.Output);
+		run = HostRun.StartWith("--net carrier", data, "wait 2", "click MessagePopup OnBtnOK", "wait 4", "screen");
+		Assert.Contains("panel GamePanel", run.LastScreen());
+		run = HostRun.StartWith("--net none", data, "wait 3", "screen");
+		Assert.Contains("panel GamePanel", run.LastScreen());
+		Assert.DoesNotContain("popup MessagePopup", run.LastScreen());
+	}
+
+	[Fact]
+	public void OfflineTheNetworkPopupChecksAgainUntilANetworkComes()
+	{
+		string data = HostRun.NewData();
+		var run = HostRun.StartWith("--net none", data, HostRun.Script(HostRun.Intro,
+			new[] { "click MessagePopup OnBtnOK", "wait 2", "screen", "net wifi", "click MessagePopup OnBtnOK", "wait 3", "screen" }));
+		Assert.Equal("No network connection.", HostRun.TextIn(run.Screens()[0], "MessagePopup/txtMessage"));
+		Assert.Contains("panel GamePanel", run.LastScreen());
+	}
+
+	[Fact]
 	public void TappingTheGirlDealsDamageAndHerLeavingBringsLovePoints()
 	{
 		string data = HostRun.NewData();
@@ -45,10 +70,13 @@ public class LaunchTests
 	public void SystemLanguagePicksTheSheetColumn()
 	{
 		string data = HostRun.Seed();
-		var korean = HostRun.StartWith("--lang Korean", data, "wait 2", "screen");
-		var other = HostRun.StartWith("--lang French", data, "wait 2", "screen");
+		var korean = HostRun.StartWith("--lang Korean", data, "wait 2", "click GamePanel Show OptionPanel", "wait 1", "screen");
+		var other = HostRun.StartWith("--lang French", data, "wait 2", "click GamePanel Show OptionPanel", "wait 1", "screen");
 		Assert.Equal("1일", korean.Text("GamePanel/txtLevel"));
 		Assert.Equal("1 day", other.Text("GamePanel/txtLevel"));
+		// A fixed label of the scene, through LocalizedText.
+		Assert.Equal("옵션", korean.Text("OptionPanel/txtTitle"));
+		Assert.Equal("OPTION", other.Text("OptionPanel/txtTitle"));
 	}
 
 	[Fact]

@@ -75,7 +75,8 @@ public class LevelLoopTests
 	public void TheFirstNoteFiresABonusSkillWhoseTextCountsDown()
 	{
 		string data = HostRun.Seed();
-		var run = HostRun.Start(data, "wait 123", "click GamePanel OnBtnNote", "wait 1", "screen", "wait 2", "screen");
+		var run = HostRun.Start(data, "wait 5", "click GamePanel/btnNote onClick", "wait 118", "click GamePanel/btnNote onClick", "wait 1", "screen", "wait 2", "screen");
+		Assert.Contains("error: no active object GamePanel/btnNote", run.Output);
 		Assert.Equal(1, run.Pref("key_note_count"));
 		Assert.Equal(1, run.Pref("key_skill_count_1"));
 		Assert.Equal("True", run.Prefs["key_tutorial_flag_5"]);
@@ -89,8 +90,8 @@ public class LevelLoopTests
 	public void NoteAdsRotateOverTheNetworksAndPayTenHeartsOrThePerfectKiss()
 	{
 		string data = HostRun.Seed(("key_tutorial_flag_5", "True"), ("key_level", "100"));
-		var run = HostRun.Start(data, HostRun.Script(new[] { "wait 2" },
-			Repeat(10, "click GamePanel OnBtnNote", "wait 1.2", "screen", "click NotePopup OnBtnOK", "wait 2")));
+		// The note comes 90 s after the last one has left and stays for 10 s.
+		var run = HostRun.Start(data, Repeat(10, "wait 93", "click GamePanel/btnNote onClick", "wait 1.2", "screen", "click NotePopup OnBtnOK", "wait 2"));
 		string[] offers = Lines(run, "text NotePopup/txtMessage: ");
 		Assert.Equal(4, offers.Length);
 		Assert.Contains("Taps give 10% love points", offers);

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine: Resources, WWW, AssetBundle, Caching and the asset types (Sprite, Texture2D, AudioClip).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -84,13 +86,15 @@ namespace UnityEngine
 		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
+	// The cached versions are kept in the data folder, as a device keeps them between launches.
 	public static class Caching
 	{
-		internal static readonly HashSet<string> cached = new HashSet<string>();
+		static string Store => Path.Combine(EngineLoop.DataFolder, "cache.txt");
 		public static bool ready => true;
 		public static bool enabled { get; set; } = true;
-		public static bool IsVersionCached(string url, int version) => cached.Contains(url + "#" + version);
-		public static bool CleanCache() { cached.Clear(); return true; }
+		public static bool IsVersionCached(string url, int version) => File.Exists(Store) && File.ReadAllLines(Store).Contains(url + "#" + version);
+		internal static void Add(string url, int version) { if (!IsVersionCached(url, version)) File.AppendAllLines(Store, new[] { url + "#" + version }); }
+		public static bool CleanCache() { File.Delete(Store); return true; }
 	}
 
 	// new WWW(url): a real HTTP GET, off the main thread; LoadFromCacheOrDownload: an empty AssetBundle at once.
@@ -128,7 +132,7 @@ namespace UnityEngine
 
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
-			Caching.cached.Add(url + "#" + version);
+			Caching.Add(url, version);
 			return new WWW { url = url, assetBundle = new AssetBundle { name = url }, done = true };
 		}
 
