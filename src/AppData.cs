@@ -221,8 +221,6 @@ public class AppData
 		set { UserDataManager.SetString(KEY_EVENT_TYPE, value); }
 	}
 
-	private static List<string> keys = null;
-
 	/// <summary>
 	/// The list is built on every read, so it follows LevelMax, RealCount, RealSlot, ItemCount and
 	/// QuestCount. A key missing from this list is left out of whatever reads Keys.
@@ -230,8 +228,8 @@ public class AppData
 	public static List<string> Keys
 	{
 		get {
+			List<string> keys = new List<string>();
 			{
-				keys = new List<string>();
 				keys.Add(KEY_COIN);
 				keys.Add(KEY_HEART_TOTAL);
 				keys.Add(KEY_HEART_LAST_COLLECT);
