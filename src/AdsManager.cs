@@ -155,7 +155,7 @@ public class AdsManager : MonoBehaviour
                 break;
         }
 
-        if (Index > 0 && Index < Count)
+        if (Index >= 0 && Index < Count)
         {
             AppData.AdsCount++;
 

@@ -39,7 +39,7 @@ public class BackgroundManager : MonoBehaviour
 		int next;
 		do
 		{
-			next = Random.Range(0, backgrounds.Length - 1);
+			next = Random.Range(0, backgrounds.Length);
 		}while (next == lastBack);
 		lastBack = next;
 
@@ -59,7 +59,7 @@ public class BackgroundManager : MonoBehaviour
 		int next;
 		do
 		{
-			next = Random.Range(0, backgroundsTrip.Length - 1);
+			next = Random.Range(0, backgroundsTrip.Length);
 		}while (next == lastTrip);
 		lastTrip = next;
 

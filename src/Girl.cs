@@ -270,6 +270,8 @@ public class Girl : MonoBehaviour
 	{
 		imgFace.color = new Color(0f, 0f, 0f, 0f);
 		timeFace = 0f;
+		// A smile stopped by Appear or by her leaving cannot reset face, so it is reset here.
+		face = Girl.eFace.Idle;
 		while (Visible)
 		{
 			yield return new WaitForFixedUpdate();

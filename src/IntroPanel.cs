@@ -147,6 +147,12 @@ public class IntroPanel : MonoBehaviour
                 yield return new WaitForSeconds(0.1f);
                 barDownload.value = www.progress;
             }
+            // A failed download asks again, as when there is no network.
+            if (www.error != null)
+            {
+                StartCoroutine(AnimUnreachable());
+                yield break;
+            }
             barDownload.value = 1f;
             AssetBundle bundle = www.assetBundle;
             ResourceCache.SetBundle(bundle);

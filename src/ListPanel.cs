@@ -33,7 +33,7 @@ public abstract class ListPanel<TCell> : BasePanel where TCell : UIListItem {
 			int numberOfCellsToPool = currentNumberOfCells - newNumberOfCells;
 			for (int i = 0; i < numberOfCellsToPool; i++) {
 				// Always pools from the front; surviving cells shift down and are renamed by
-				// position only when re-added.
+				// position only when re-added, and a re-added cell goes to the grid's end.
 				PushPooledCell(0);
 			}
 		}
@@ -60,6 +60,8 @@ public abstract class ListPanel<TCell> : BasePanel where TCell : UIListItem {
 		TCell cell;
 		if (pooledCells.Count > 0) {
 			cell = PopPooledCell();
+			// A pooled cell may sit before the surviving ones, so it moves to the end as the list does.
+			cell.transform.SetAsLastSibling();
 		} else {
 			// New cells are parented to the grid; pooled ones already sit there.
 			cell = Object.Instantiate(cellPrefab) as TCell;
@@ -112,8 +114,8 @@ public abstract class ListPanel<TCell> : BasePanel where TCell : UIListItem {
 	
 	private TCell PopPooledCell() {
 		pooledCells[0].gameObject.SetActive(true);
-		cells.Add(pooledCells[0]);
+		TCell cell = pooledCells[0];
 		pooledCells.RemoveAt(0);
-		return cells[cells.Count - 1];
+		return cell;
 	}
 }

@@ -103,7 +103,8 @@ public class OptionPanel : ListPanel<UIOptionListItem>
                 else
                 {
                     // When not signed in, a one-shot handler is attached that removes itself after
-                    // it runs; repeated taps before connecting attach it more than once.
+                    // it runs; it is taken off first so repeated taps attach it once.
+                    GooglePlayConnection.ActionPlayerConnected -= OnActionPlayerConnectedAchivement;
                     GooglePlayConnection.ActionPlayerConnected += OnActionPlayerConnectedAchivement;
                     SA_Singleton<GooglePlayConnection>.instance.connect();
                 }
@@ -115,6 +116,7 @@ public class OptionPanel : ListPanel<UIOptionListItem>
                 }
                 else
                 {
+                    GooglePlayConnection.ActionPlayerConnected -= OnActionPlayerConnectedSaveGame;
                     GooglePlayConnection.ActionPlayerConnected += OnActionPlayerConnectedSaveGame;
                     SA_Singleton<GooglePlayConnection>.instance.connect();
                 }

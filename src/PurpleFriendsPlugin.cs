@@ -33,8 +33,9 @@ public class PurpleFriendsPlugin:MonoBehaviour {
     private PurpleFriendsPluginInterface plugin;
     
     void Init() {
-        // The Android implementation is always chosen here, on every platform.
-        plugin = new PurpleFriendsPluginAndroid();
+        // Only Android has a platform plugin; elsewhere every entry point stays a no-op.
+        if (Application.platform == RuntimePlatform.Android)
+            plugin = new PurpleFriendsPluginAndroid();
     }
     
     public static void Initialize (string appCode) {

@@ -183,7 +183,7 @@ public class RealGirlData
 	{
 		get
 		{
-			return string.Format(GoogleDocsLocalization.Instance.Get(string.Format("real_girl_skill_{0:00}", Index)), EffectNextX);
+			return string.Format(GoogleDocsLocalization.Instance.Get(string.Format("real_girl_skill_{0:00}", (Index >= 20) ? 0 : Index)), EffectNextX);
 		}
 	}
 

@@ -75,7 +75,7 @@ public class RebirthPopup : BasePopup {
 
         // Scroll offset assumes the table spans 70 to 4000; values outside that range are not
         // clamped.
-        tableBonus.verticalNormalizedPosition = 1 - (date - 80f) / (4000 - 70);
+        tableBonus.verticalNormalizedPosition = 1 - (date - 70f) / (4000 - 70);
     }
 
     public override void OnBtnOK()

@@ -89,7 +89,11 @@ public class SwipeAttack : BaseAttack
         if (offset.y > THRESHOLD)
             Gone(true);
         else
+        {
+            // The slide back starts from wherever the drag left the sprite.
+            posEnd = tm.position;
             restore = 1f;
+        }
     }
 
     public override void Gone(bool success)

@@ -68,6 +68,6 @@ public class UIBonus : MonoBehaviour
 		IgaworksManager.FirstTimeExperience("Bonus", "Get");
 		SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Bonus", "Get", AppData.Level.ToString());
 		// Increments the stored count before it is reported.
-		TapjoyUnity.Tapjoy.TrackEvent("Bonus", "Show", string.Empty, string.Empty, "Level", AppData.Level, "Rebirth", AppData.Rebirth, "Count", ++AppData.BonusCount);
+		TapjoyUnity.Tapjoy.TrackEvent("Bonus", "Get", string.Empty, string.Empty, "Level", AppData.Level, "Rebirth", AppData.Rebirth, "Count", ++AppData.BonusCount);
 	}
 }

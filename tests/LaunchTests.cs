@@ -37,7 +37,10 @@ public class LaunchTests
 		Assert.Equal("DOWNLOAD", run.Text("MessagePopup/txtTitle"));
 		Assert.Contains("log: Application.Quit", run.Output);
 		Assert.DoesNotContain("panel GamePanel", run.Output);
-		run = HostRun.StartWith("--net carrier", data, "wait 2", "click MessagePopup OnBtnOK", "wait 4", "screen");
+		// The network drops before OK: the download fails and the network popup asks again.
+		run = HostRun.StartWith("--net carrier", data, "wait 2", "net none", "click MessagePopup OnBtnOK", "wait 2", "screen",
+			"net wifi", "click MessagePopup OnBtnOK", "wait 4", "screen");
+		Assert.Equal("No network connection.", HostRun.TextIn(run.Screens()[0], "MessagePopup/txtMessage"));
 		Assert.Contains("panel GamePanel", run.LastScreen());
 		run = HostRun.StartWith("--net none", data, "wait 3", "screen");
 		Assert.Contains("panel GamePanel", run.LastScreen());

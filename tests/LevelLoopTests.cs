@@ -48,6 +48,15 @@ public class LevelLoopTests
 		Assert.Equal(1, run.Pref("key_girl_clear_000"));
 	}
 
+	[Fact]
+	public void EachDayMayBringAnyOfTheBackgrounds()
+	{
+		string data = HostRun.Seed(("key_stage_count", "10"), ("key_skill_level_00", "300"));
+		var run = HostRun.Start(data, HostRun.Script(new[] { "wait 2" }, Repeat(100, "tap 30", "wait 6", "screen")));
+		Assert.True(run.Pref("key_level") > 40);
+		Assert.Equal(6, Lines(run, "sprite BackgroundManager: ").Distinct().Count());
+	}
+
 	[Theory]
 	[InlineData(8, 0, 0)]
 	[InlineData(68, 6, 1)]
@@ -100,6 +109,7 @@ public class LevelLoopTests
 		Assert.InRange(run.Pref("key_date_point"), Metric(bonus) * 1.98, Metric(bonus) * 2.02);
 		Assert.Equal(2, run.Pref("key_skill_count_4"));
 		Assert.Equal(10, run.Pref("key_note_count"));
+		Assert.Equal(4, run.Pref("key_ads_count"));
 		Assert.Contains("log: Advertisement.Show ", run.Output);
 		Assert.Contains("log: AdColony video played", run.Output);
 		Assert.Contains("log: Vungle video played", run.Output);

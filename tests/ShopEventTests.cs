@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // J9, J20-J23: shop, event offers, free coins, attendance, the first-play bonus and push gifts.
-// The paid-purchase and SDK-side tests run the game in this process (GameInProcess): the game's
-// statics are shared, so they stay in this one class, whose tests xunit runs one at a time.
+// The paid-purchase, SDK-side and girl's-face tests run the game in this process (GameInProcess):
+// the game's statics are shared, so they stay in this one class, whose tests xunit runs one at a time.
 public class ShopEventTests : IClassFixture<ShopEventTests.GameInProcess>
 {
 	readonly GameInProcess game;
@@ -175,6 +175,21 @@ public class ShopEventTests : IClassFixture<ShopEventTests.GameInProcess>
 		popup.OnBtnGetTnk();
 		Assert.Equal((0, 0, 0, 0), (popup.AdPopcornCoin, popup.AdPopcornCoinTotal, popup.TnkCoin, TnkAd.Plugin.Instance.Points));
 		Assert.Equal(coin + 130, AppData.Coin);
+	}
+
+	// In process (J3): a girl who left in the middle of her smile smiles again when she comes back.
+	[Fact]
+	public void AGirlWhoLeftMidSmileSmilesAgain()
+	{
+		Girl girl = GirlManager.Instance.Current;
+		// Appear first, so no blink is under way to end the smile.
+		girl.Appear();
+		girl.Damage(girl.CurrentHP);
+		game.Frames(30);
+		girl.Appear();
+		girl.Smile();
+		game.Frames(1);
+		Assert.Equal(Color.white, girl.imgFace.color);
 	}
 
 	// The game in this process: launched once on seeded data past the intro and attendance.

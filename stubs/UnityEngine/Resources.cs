@@ -97,7 +97,8 @@ namespace UnityEngine
 		public static bool CleanCache() { File.Delete(Store); return true; }
 	}
 
-	// new WWW(url): a real HTTP GET, off the main thread; LoadFromCacheOrDownload: an empty AssetBundle at once.
+	// new WWW(url): a real HTTP GET, off the main thread; LoadFromCacheOrDownload: an empty AssetBundle at once,
+	// or an error when it is not cached and the device has no network.
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -132,6 +133,8 @@ namespace UnityEngine
 
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
+			if (!Caching.IsVersionCached(url, version) && Application.internetReachability == NetworkReachability.NotReachable)
+				return new WWW { url = url, error = "Cannot resolve destination host", done = true };
 			Caching.Add(url, version);
 			return new WWW { url = url, assetBundle = new AssetBundle { name = url }, done = true };
 		}
