@@ -340,7 +340,7 @@ public class AppData
 				{
 					effect += GirlManager.Instance.GetRealGirl(i).EffectY;
 				}
-				return effect * 0.01f * (1f + GirlManager.Instance.GetRealGirlEffect(16));
+				return effect * 0.01f * (1f + GirlManager.Instance.GetRealGirlEffect(DPS));
 			}
 		}
 		/// <summary>

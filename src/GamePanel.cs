@@ -92,15 +92,15 @@ public class GamePanel : BasePanel
 
 			// The handler gets the zero-based level, so "level + 1 == 70" fires on reaching
 			// displayed day 70. Each tutorial flag makes its hint show only once.
-			if (level + 1 == 70 && !AppData.GetTutorial(11))
+			if (level + 1 == 70 && !AppData.GetTutorial(AppData.TUTORIAL_DIAMOND))
             {
                 hands[5].SetActive(true);
-                AppData.SetTutorial(11, true);
+                AppData.SetTutorial(AppData.TUTORIAL_DIAMOND, true);
             }
-            else if (level + 1 == 4 && !AppData.GetTutorial(13))
+            else if (level + 1 == 4 && !AppData.GetTutorial(AppData.TUTORIAL_LEVEL4))
             {
                 hands[0].SetActive(true);
-				AppData.SetTutorial(13, true);
+				AppData.SetTutorial(AppData.TUTORIAL_LEVEL4, true);
 				AppData.EventBikiniTime = 6000;
 			}
 		});
@@ -131,7 +131,7 @@ public class GamePanel : BasePanel
             IgaworksUnityPluginAOS.Common.startSession();
 
             if (AppData.Platform == AppData.ePlatform.PlayStore)
-                PurpleFriendsPlugin.StartFloatingADUI(1);
+                PurpleFriendsPlugin.StartFloatingADUI(PurpleFriendsPlugin.FLOATING_AD_SINGLE_BUTTON_MODEL);
 
             if (OptionPanel.Instance.Visible && AppData.Platform == AppData.ePlatform.PlayStore)
             {
@@ -327,12 +327,12 @@ public class GamePanel : BasePanel
 			UserDataManager.AddValueChangedHandler("key_date_point", OnLovePointChangeTutorialHandler);
 		}
 
-        imgFreeChargerNew.SetActive(!AppData.GetTutorial(18));
+        imgFreeChargerNew.SetActive(!AppData.GetTutorial(AppData.TUTORIAL_FREE_CHARGE));
 
         if (AppData.TotalDatePoint == 0)
 			hands[2].SetActive(true);
 
-		if (!AppData.GetTutorial(20))
+		if (!AppData.GetTutorial(AppData.TUTORIAL_COMMUNITY))
 			imgOptionNew.SetActive(true);
 
         UpdateInfo();
@@ -367,7 +367,7 @@ public class GamePanel : BasePanel
         PurpleFriendsPlugin.SetFBInitPosition(Screen.width / 2 + 50, 190);
 
         if (AppData.Platform == AppData.ePlatform.PlayStore)
-            PurpleFriendsPlugin.StartFloatingADUI(1);
+            PurpleFriendsPlugin.StartFloatingADUI(PurpleFriendsPlugin.FLOATING_AD_SINGLE_BUTTON_MODEL);
     }
 
     private void CheckNotification()
@@ -466,7 +466,7 @@ public class GamePanel : BasePanel
 
 		animNote = false;
 
-		if (show && !AppData.GetTutorial(1))
+		if (show && !AppData.GetTutorial(AppData.TUTORIAL_NOTE))
 			hands[3].SetActive(true);
 		else
 			hands[3].SetActive(false);
@@ -494,7 +494,7 @@ public class GamePanel : BasePanel
 		++AppData.NoteCount;
 
 		// 첫 실행시 힐링 노트
-		if (!AppData.GetTutorial(5))
+		if (!AppData.GetTutorial(AppData.TUTORIAL_NOTE_CLICK))
 			noteIndex = 1;
 		else
 			noteIndex = (noteIndex + 1) % 5;
@@ -521,18 +521,18 @@ public class GamePanel : BasePanel
 		{
 			SkillManager.Instance.Skill(noteIndex);
 
-			if (!AppData.GetTutorial(5))
+			if (!AppData.GetTutorial(AppData.TUTORIAL_NOTE_CLICK))
 			{
 				UIMessage.Instance.ShowLocalizedText("first_note", 3f);
 				UINotice.Instance.ShowLocalizedText("first_note");
-				AppData.SetTutorial(5, true);
+				AppData.SetTutorial(AppData.TUTORIAL_NOTE_CLICK, true);
 			}
 		}
 
 		StartCoroutine(AnimNote(false));
 
-		if(!AppData.GetTutorial(1))
-			AppData.SetTutorial(1, true);
+		if(!AppData.GetTutorial(AppData.TUTORIAL_NOTE))
+			AppData.SetTutorial(AppData.TUTORIAL_NOTE, true);
 
 		TnkAd.Plugin.Instance.actionCompleted("Note");
 		IgaworksManager.Retention("Game", "Note");
@@ -558,11 +558,11 @@ public class GamePanel : BasePanel
 			SkillManager.Instance.Skill(noteIndex);
 		}
 
-		if (!AppData.GetTutorial(5))
+		if (!AppData.GetTutorial(AppData.TUTORIAL_NOTE_CLICK))
 		{
 			UIMessage.Instance.ShowLocalizedText("first_note", 3f);
 			UINotice.Instance.ShowLocalizedText("first_note");
-			AppData.SetTutorial(5, true);
+			AppData.SetTutorial(AppData.TUTORIAL_NOTE_CLICK, true);
 		}
 	}
 
@@ -707,7 +707,7 @@ public class GamePanel : BasePanel
         AppData.SkillLevel[0] = 1;
 		foreach (var btnSkill in SkillManager.btnSkill)
 			btnSkill.ResetCooltime();
-		for (int i = 1; i < 6; ++i)
+		for (int i = 1; i < SkillPanel.COUNT; ++i)
 			AppData.SkillLevel[i] = 0;
 		foreach (var btn in btnSkill)
 			btn.SetActive(false);
@@ -734,10 +734,10 @@ public class GamePanel : BasePanel
 		if (Current != null && Current.Visible)
 			Current.Hide();
 		
-        if (!AppData.GetTutorial(9))
+        if (!AppData.GetTutorial(AppData.TUTORIAL_REBIRTH))
         {
             hands[5].SetActive(true);
-            AppData.SetTutorial(9, true);
+            AppData.SetTutorial(AppData.TUTORIAL_REBIRTH, true);
         }
         TnkAd.Plugin.Instance.actionCompleted("Rebirth");
 		IgaworksManager.Retention("Game", "Rebirth");
@@ -809,7 +809,7 @@ public class GamePanel : BasePanel
 
 	public void OnBtnCommunity()
 	{
-		AppData.SetTutorial(20, true);
+		AppData.SetTutorial(AppData.TUTORIAL_COMMUNITY, true);
 		Application.OpenURL("https://community.example/");
 
 		TnkAd.Plugin.Instance.actionCompleted("Community");
@@ -824,7 +824,7 @@ public class GamePanel : BasePanel
 	{
         imgFreeChargerNew.SetActive(false);
 
-        AppData.SetTutorial(18, true);
+        AppData.SetTutorial(AppData.TUTORIAL_FREE_CHARGE, true);
         FreeChargerPopup.Instance.Show();
 	}
 

@@ -60,11 +60,11 @@ public class GiftPanel : ListPanel<UIGiftListItem>
 
 		// Shows a one-time hint at levels below displayed day 5, and only if gift 0 was upgraded
 		// during this visit.
-		if (AppData.Level + 1 < 5 && giftLevel != AppData.ItemLevel[0] && !AppData.GetTutorial(7))
+		if (AppData.Level + 1 < AppData.LEVEL_LIMIT_ROMANCE && giftLevel != AppData.ItemLevel[0] && !AppData.GetTutorial(AppData.TUTORIAL_GIFT_HIDE))
 		{
-			UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_gift_hide"), 5), 3f);
-			UINotice.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_gift_hide"), 5));
-			AppData.SetTutorial(7, true);
+			UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_gift_hide"), AppData.LEVEL_LIMIT_ROMANCE), 3f);
+			UINotice.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_gift_hide"), AppData.LEVEL_LIMIT_ROMANCE));
+			AppData.SetTutorial(AppData.TUTORIAL_GIFT_HIDE, true);
 		}
 	}
 

@@ -71,7 +71,7 @@ public class Girl : MonoBehaviour
 		{
 			// True once the appear animation passes halfway (timeAppear > 0.25 s). A tap sets
 			// timeAppear to 0.5, which ends AnimAppear and allows attacks at once.
-			return timeAppear / 0.5f > 0.5f;
+			return timeAppear / TIME_APPEAR > 0.5f;
 		}
 	}
 
@@ -135,7 +135,7 @@ public class Girl : MonoBehaviour
 
 	private void OnMouseDown()
 	{
-		timeAppear = 0.5f;
+		timeAppear = TIME_APPEAR;
 	}
 
 	public void Show()
@@ -169,7 +169,7 @@ public class Girl : MonoBehaviour
 		StartCoroutine(AnimAppear());
 		// A boss that has not been failed gets BossHP cut by companion 4's EffectX as a percent.
 		// For example, EffectX 10 gives BossHP * 0.9.
-		double maxHP = (!GirlManager.Instance.IsBoss || GirlManager.Instance.IsBossFailed) ? DataManager.Girl.HP : (DataManager.Girl.BossHP * (1f - GirlManager.Instance.GetRealGirl(4).EffectX * 0.01f));
+		double maxHP = (!GirlManager.Instance.IsBoss || GirlManager.Instance.IsBossFailed) ? DataManager.Girl.HP : (DataManager.Girl.BossHP * (1f - GirlManager.Instance.GetRealGirl(AppData.Real.BossHP).EffectX * 0.01f));
 		// Keep this before CurrentHP, because the CurrentHP setter computes currentHP / MaxHP for
 		// the HP bars.
 		MaxHP = maxHP;
@@ -252,13 +252,13 @@ public class Girl : MonoBehaviour
 		Vector3 position = tm.localPosition;
 		timeAppear = 0f;
 		// Ends early if Disappear clears Visible. Position and scale are still restored below.
-		while (timeAppear < 0.5f && Visible)
+		while (timeAppear < TIME_APPEAR && Visible)
 		{
 			// One full sine cycle over 0.5 s dips 0.5 units and rises back, while scale grows from
 			// half to full.
-			position.y = origPos.y + Mathf.Sin(timeAppear / 0.5f * 2f * 3.14159274f) * -0.5f;
+			position.y = origPos.y + Mathf.Sin(timeAppear / TIME_APPEAR * 2f * Mathf.PI) * -0.5f;
 			tm.localPosition = position;
-			tm.localScale = origScale * Mathf.Lerp(0.5f, 1f, timeAppear / 0.5f);
+			tm.localScale = origScale * Mathf.Lerp(0.5f, 1f, timeAppear / TIME_APPEAR);
 			yield return new WaitForFixedUpdate();
 			timeAppear += Time.fixedDeltaTime;
 		}

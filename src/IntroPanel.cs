@@ -57,7 +57,7 @@ public class IntroPanel : MonoBehaviour
 		IgaworksUnityPluginAOS.Common.startSession();
         // Tutorial 3 means the intro was already seen: all ten lines are posted at once and the
         // loading screen follows after a short delay.
-        if (AppData.GetTutorial(3))
+        if (AppData.GetTutorial(AppData.TUTORIAL_INTRO))
         {
             index = 0;
             // OnBtnSend(true) bypasses the isTalking guard and advances index each call, so this
@@ -193,7 +193,7 @@ public class IntroPanel : MonoBehaviour
     {
         if (index >= 10)
         {
-            AppData.SetTutorial(3, true);
+            AppData.SetTutorial(AppData.TUTORIAL_INTRO, true);
             btnSend.SetActive(false);
             LoadingPanel.Instance.gameObject.SetActive(true);
             

@@ -45,7 +45,7 @@ public class NextLevelPanel : BasePanel
     {
 		// Level is zero-based here; the level just reached is Level + 1 throughout.
 		AppData.Ticket++;
-        if (AppData.Ticket == 1 && AppData.Level + 1 >= 5)
+        if (AppData.Ticket == 1 && AppData.Level + 1 >= AppData.LEVEL_LIMIT_ROMANCE)
         {
             GamePanel.Instance.btnMenu[2].New(true);
         }
@@ -157,14 +157,14 @@ public class NextLevelPanel : BasePanel
 
         switch (AppData.Level + 1)
         {
-            case 5:
+            case AppData.LEVEL_LIMIT_ROMANCE:
                 UIMessage.Instance.ShowLocalizedText("tutorial_romance_message", 3f);
                 UINotice.Instance.Show(txtTip.text);
                 break;
             case 31:
-                if (!AppData.GetTutorial(17))
+                if (!AppData.GetTutorial(AppData.TUTORIAL_LEVEL31))
                 {
-                    AppData.SetTutorial(17, true);
+                    AppData.SetTutorial(AppData.TUTORIAL_LEVEL31, true);
                     UIMessage.Instance.ShowLocalizedText("tutorial_31", 3f);
                     UINotice.Instance.ShowLocalizedText("tutorial_31");
                 }
@@ -203,7 +203,7 @@ public class NextLevelPanel : BasePanel
         Vector3 scale = tm.localScale;
         tm.localScale = scale * (fade ? START_SIZE: 1f);
 		yield return new WaitForSeconds(delay);
-		if (AppData.Level + 1 == 5)
+		if (AppData.Level + 1 == AppData.LEVEL_LIMIT_ROMANCE)
         {
             GamePanel.Instance.btnMenu[2].GetComponent<UIMenuButton>().New(true);
             GamePanel.Instance.hands[6].SetActive(true);

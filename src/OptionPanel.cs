@@ -51,7 +51,7 @@ public class OptionPanel : ListPanel<UIOptionListItem>
         cells[8].imgOff.SetActive(SoundManager.Instance.Mute);
         cells[9].imgOff.SetActive(!AppData.Music);
         cells[10].imgOff.SetActive(!AppData.PushMessage);
-		if ((int)AppData.Platform == 0)
+		if (AppData.Platform == AppData.ePlatform.PlayStore)
         {
             PurpleFriendsPlugin.ShowFloatingADUI();
         }
@@ -59,7 +59,7 @@ public class OptionPanel : ListPanel<UIOptionListItem>
 
     public override void Hide()
     {
-        if ((int)AppData.Platform == 0)
+        if (AppData.Platform == AppData.ePlatform.PlayStore)
         {
             PurpleFriendsPlugin.HideFloatingADUI();
         }
@@ -80,7 +80,7 @@ public class OptionPanel : ListPanel<UIOptionListItem>
                 GamePanel.Instance.Show(HistoryPanel.Instance);
                 break;
             case 1:
-                if ((int)AppData.Platform == 0)
+                if (AppData.Platform == AppData.ePlatform.PlayStore)
                 {
                     PurpleFriendsPlugin.HideFloatingADUI();
                 }

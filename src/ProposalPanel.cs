@@ -23,7 +23,7 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem>
 	public override int NumberOfCells()
 	{
 		// Fixed count; Refresh names indices 31 and up "???".
-		return 33;
+		return AppData.TotalGirlCount;
 	}
 
 	protected override void Awake()
@@ -65,7 +65,7 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem>
 
 		// Runs once per hide until tutorial 14 is set elsewhere; the bonus timer being visible
 		// also stops a repeat.
-		if(AppData.GetTutorial(14) == false && UIBonusTimer.Instance.Visible == false)
+		if(AppData.GetTutorial(AppData.TUTORIAL_FIRST_TIME_BONUS) == false && UIBonusTimer.Instance.Visible == false)
 		{
 			UIMessage.Instance.ShowLocalizedText("first_play_reward", 3);
 			UINotice.Instance.ShowLocalizedText("first_play_reward");
@@ -98,7 +98,7 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem>
 	{
 		int clear = AppData.GetGirlClear(index);
 		// Index 31 and 32 have no localized name and show "???".
-		txtName.text = index < 31 ? GoogleDocsLocalization.Instance.Get(string.Format("girl_{0:00}", index)) : "???";
+		txtName.text = index < AppData.OpenedGirlCount ? GoogleDocsLocalization.Instance.Get(string.Format("girl_{0:00}", index)) : "???";
 		// Clear state 2 means the bikini is unlocked, and then no ticket is needed, so the ticket
 		// icon is hidden.
 		txtBikini.text = clear == 2 ? "O" : "X";
@@ -114,11 +114,11 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem>
 
 	public override void Hide()
 	{
-		if(AppData.GetTutorial(8) == false)
+		if(AppData.GetTutorial(AppData.TUTORIAL_ROMANCE_HIDE) == false)
 		{
-			UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_romance_hide"), 5), 3);
-			UINotice.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_romance_hide"), 5));
-			AppData.SetTutorial(8, true);
+			UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_romance_hide"), AppData.LEVEL_LIMIT_ROMANCE), 3);
+			UINotice.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_romance_hide"), AppData.LEVEL_LIMIT_ROMANCE));
+			AppData.SetTutorial(AppData.TUTORIAL_ROMANCE_HIDE, true);
 		}
 
 		base.Hide();

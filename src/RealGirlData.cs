@@ -5,7 +5,7 @@ public class RealGirlData
 {
 	private const int GroupCount = 10;
 
-	public static List<RealGirlData>[] Group = new List<RealGirlData>[10];
+	public static List<RealGirlData>[] Group = new List<RealGirlData>[GroupCount];
 
 	public static int Count
 	{
@@ -119,7 +119,7 @@ public class RealGirlData
 	{
 		// StartY * (level+1) / 2, raised by companion 16's EffectX percent. For example, StartY 4
 		// at level 3 gives 8, and with EffectX 25 gives 10.
-		return (level != 0) ? ((float)StartY * (float)(level + 1) * 0.5f * (1f + GirlManager.Instance.GetRealGirl(16).EffectX * 0.01f)) : 0f;
+		return (level != 0) ? ((float)StartY * (float)(level + 1) * 0.5f * (1f + GirlManager.Instance.GetRealGirl(AppData.Real.DPS).EffectX * 0.01f)) : 0f;
 	}
 
 	public string Name

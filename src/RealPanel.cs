@@ -65,12 +65,12 @@ public class RealPanel : ListPanel<UIRealListItem>
 
         GamePanel.Instance.hands[5].SetActive(false);
         
-		if(AppData.GetTutorial(9) || AppData.GetTutorial(11))
+		if(AppData.GetTutorial(AppData.TUTORIAL_REBIRTH) || AppData.GetTutorial(AppData.TUTORIAL_DIAMOND))
         {
-            if(AppData.GetTutorial(10) == false)
+            if(AppData.GetTutorial(AppData.TUTORIAL_REAL_GIRL) == false)
             {
                 hand.SetActive(true);
-                AppData.SetTutorial(10, true);
+                AppData.SetTutorial(AppData.TUTORIAL_REAL_GIRL, true);
             }
         }        
     }	

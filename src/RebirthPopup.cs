@@ -59,7 +59,7 @@ public class RebirthPopup : BasePopup {
         // 환생 보너스 갱신
         levelBonus = CalculateBonus(AppData.Level + 1);
         // Gift bonus is 1 per 1000 gift level-ups, scaled by the same girl effect 17 multiplier.
-        giftBonus = (int)(AppData.GiftLevelUp / 1000f * (1 + GirlManager.Instance.GetRealGirlEffect(17)));
+        giftBonus = (int)(AppData.GiftLevelUp / 1000f * (1 + GirlManager.Instance.GetRealGirlEffect(AppData.Real.SalvageBonus)));
         txtLevelBonus.text = levelBonus.ToString("N0");
         txtGiftBonus.text = giftBonus.ToString("N0");
         txtTotalBonus.text = (levelBonus + giftBonus).ToString ("N0");
@@ -92,6 +92,6 @@ public class RebirthPopup : BasePopup {
     private int CalculateBonus(int date) {
         // Bonus rounds down to a multiple of ten and is 0 up to 49: level 89 gives
         // ((80-49)/20)^1.7, about 2.1, before the multiplier.
-        return (int)(Mathf.Pow(Mathf.Max(0f, date - (date % 10) - 49f) / 20f, 1.7f) * (1 + GirlManager.Instance.GetRealGirlEffect(17)));
+        return (int)(Mathf.Pow(Mathf.Max(0f, date - (date % 10) - 49f) / 20f, 1.7f) * (1 + GirlManager.Instance.GetRealGirlEffect(AppData.Real.SalvageBonus)));
     }
 }

@@ -41,7 +41,7 @@ public class UIBonus : MonoBehaviour
 		// full bonus is reached at 600000 and beyond, and the result is never below 1.
 		dp = Math.Max(1.0, (double)DataManager.Girl.Bonus * (double)Mathf.Clamp01((float)num / 60f * 0.0001f));
 		base.gameObject.SetActive(true);
-		if (!AppData.GetTutorial(0))
+		if (!AppData.GetTutorial(AppData.TUTORIAL_BONUS_LP))
 		{
 			hand.SetActive(true);
 		}
@@ -62,7 +62,7 @@ public class UIBonus : MonoBehaviour
 		EffectManager.Instance.Effect(EffectManager.eType.Bonus);
 		GamePanel.Instance.EffectBonus(dp);
 		base.gameObject.SetActive(false);
-		AppData.SetTutorial(0, true);
+		AppData.SetTutorial(AppData.TUTORIAL_BONUS_LP, true);
 		TnkAd.Plugin.Instance.actionCompleted("Bonus");
 		IgaworksManager.Retention("Bonus", "Get");
 		IgaworksManager.FirstTimeExperience("Bonus", "Get");

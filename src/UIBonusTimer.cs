@@ -38,7 +38,7 @@ public class UIBonusTimer : MonoBehaviour
 			return;
 
 		AppData.Ticket += REWARD;
-		AppData.SetTutorial(14, true);
+		AppData.SetTutorial(AppData.TUTORIAL_FIRST_TIME_BONUS, true);
 		UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("noti_ticket_reward"), REWARD), 3f);
 		gameObject.SetActive(false);
 	}
