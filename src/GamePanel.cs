@@ -212,7 +212,7 @@ public class GamePanel : BasePanel
 
         // Unlike AfterSync, this runs after every time sync, so the bonus is shown again on each
         // sync.
-        TimeManager.Instance.AfterEverySync((Time) =>
+        TimeManager.Instance.AfterEverySync((time) =>
         {
             UIBonus.Instance.Show();
         });
@@ -705,8 +705,8 @@ public class GamePanel : BasePanel
 
         // 스킬 초기화
         AppData.SkillLevel[0] = 1;
-		foreach (var btnSkill in SkillManager.btnSkill)
-			btnSkill.ResetCooltime();
+		foreach (var skillButton in SkillManager.btnSkill)
+			skillButton.ResetCooltime();
 		for (int i = 1; i < SkillPanel.COUNT; ++i)
 			AppData.SkillLevel[i] = 0;
 		foreach (var btn in btnSkill)

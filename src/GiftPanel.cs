@@ -97,9 +97,9 @@ public class GiftPanel : ListPanel<UIGiftListItem>
 		txtCount.text = string.Format("({0}/{1})", count, AppData.ItemCount);
 
 		bool result = false;
-		double ap = AppData.DatePoint;
+		double datePoint = AppData.DatePoint;
 		foreach (var cell in cells)
-			if (cell.CheckNew(ap))
+			if (cell.CheckNew(datePoint))
 				result = true;
 
 		return result;

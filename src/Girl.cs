@@ -86,10 +86,9 @@ public class Girl : MonoBehaviour
 			// Clamped at zero so the exact 0.0 check in Damage can fire. The setter divides by
 			// MaxHP, so MaxHP must be set first.
 			currentHP = Math.Max(value, 0.0);
-			UIHP instance = UIHP.Instance;
-			float value2 = (float)(currentHP / MaxHP);
-			SpyPanel.Instance.barHP.value = value2;
-			instance.Value = value2;
+			float hpRatio = (float)(currentHP / MaxHP);
+			SpyPanel.Instance.barHP.value = hpRatio;
+			UIHP.Instance.Value = hpRatio;
 		}
 	}
 

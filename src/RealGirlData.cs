@@ -225,12 +225,12 @@ public class RealGirlData
 		{
 			// Spent is the slot's PRICE plus GetPrice for levels 1 to Level-1. For example, Level
 			// 3 gives PRICE + GetPrice(1) + GetPrice(2).
-			int num = RealPanel.PRICE[SlotIndex];
+			int spent = RealPanel.PRICE[SlotIndex];
 			for (int i = 1; i < Level; i++)
 			{
-				num += GetPrice(i);
+				spent += GetPrice(i);
 			}
-			return num;
+			return spent;
 		}
 	}
 }

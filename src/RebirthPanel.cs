@@ -153,10 +153,10 @@ public class RebirthPanel : BasePanel
     /// <summary>
     /// As AnimScaleFade, but on a CanvasGroup's alpha so the whole profile fades together.
     /// </summary>
-    private IEnumerator AnimScaleFadeCanvas(CanvasGroup img, bool fade, float delay = 0)
+    private IEnumerator AnimScaleFadeCanvas(CanvasGroup group, bool fade, float delay = 0)
     {
-		img.alpha = fade ? 0 : 1;
-		Transform tm = img.transform;
+		group.alpha = fade ? 0 : 1;
+		Transform tm = group.transform;
 		Vector3 scale = tm.localScale;
 		tm.localScale = scale * (fade ? START_SIZE : 1);
 
@@ -168,7 +168,7 @@ public class RebirthPanel : BasePanel
 		{
 			yield return new WaitForFixedUpdate();
 			time += Time.fixedDeltaTime;
-			img.alpha = Mathf.Lerp(fade ? 0 : 1, fade ? 1 : 0, time / duration);
+			group.alpha = Mathf.Lerp(fade ? 0 : 1, fade ? 1 : 0, time / duration);
 			tm.localScale = scale * Mathf.Lerp(fade ? START_SIZE : 1, fade ? 1 : START_SIZE, time / duration);
 		}
 		tm.localScale = scale;

@@ -24,22 +24,22 @@ public class UIBonus : MonoBehaviour
 
 	public void Show()
 	{
-		long @long = UserDataManager.GetLong("key_last_played", 0L);
+		long lastPlayed = UserDataManager.GetLong("key_last_played", 0L);
 		// The first run only records the timestamp and grants no bonus.
-		if (@long == 0)
+		if (lastPlayed == 0)
 		{
 			UserDataManager.SetLong("key_last_played", TimeManager.CurrentTime);
 			return;
 		}
 		// Both the time since pause and the time since last collection must be at least 60.
-		if (TimeManager.CurrentTime - TimeManager.PausedTime < 60 || TimeManager.CurrentTime - @long < 60)
+		if (TimeManager.CurrentTime - TimeManager.PausedTime < 60 || TimeManager.CurrentTime - lastPlayed < 60)
 		{
 			return;
 		}
-		long num = TimeManager.CurrentTime - @long;
-		// Bonus share is num/60 * 0.0001, capped at 1. For example, 3600 gives 0.6% of Bonus. The
+		long elapsed = TimeManager.CurrentTime - lastPlayed;
+		// Bonus share is elapsed/60 * 0.0001, capped at 1. For example, 3600 gives 0.6% of Bonus. The
 		// full bonus is reached at 600000 and beyond, and the result is never below 1.
-		dp = Math.Max(1.0, (double)DataManager.Girl.Bonus * (double)Mathf.Clamp01((float)num / 60f * 0.0001f));
+		dp = Math.Max(1.0, (double)DataManager.Girl.Bonus * (double)Mathf.Clamp01((float)elapsed / 60f * 0.0001f));
 		base.gameObject.SetActive(true);
 		if (!AppData.GetTutorial(AppData.TUTORIAL_BONUS_LP))
 		{
@@ -52,7 +52,7 @@ public class UIBonus : MonoBehaviour
 		IgaworksManager.Retention("Bonus", "Show");
 		IgaworksManager.FirstTimeExperience("Bonus", "Show");
 		SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Bonus", "Show", AppData.Level.ToString());
-		TapjoyUnity.Tapjoy.TrackEvent("Bonus", "Show", TimeManager.GetHour(num).ToString(), TimeManager.GetMinute(num).ToString(), "Level", AppData.Level, "Rebirth", AppData.Rebirth, "PassedTime", num);
+		TapjoyUnity.Tapjoy.TrackEvent("Bonus", "Show", TimeManager.GetHour(elapsed).ToString(), TimeManager.GetMinute(elapsed).ToString(), "Level", AppData.Level, "Rebirth", AppData.Rebirth, "PassedTime", elapsed);
 	}
 
 	public void OnClick()

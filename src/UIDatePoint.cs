@@ -35,12 +35,12 @@ public class UIDatePoint : MonoBehaviour
 		UserDataManager.AddValueChangedHandler("key_date_point", delegate(object value)
 		{
 			// The stored value must be boxed as a double, or this cast throws.
-			double num = (double)value;
-			Refresh(num);
+			double datePoint = (double)value;
+			Refresh(datePoint);
 			// Only increases add to the total. Spending never lowers it.
-			if (num - lastDatePoint > 0.0)
+			if (datePoint - lastDatePoint > 0.0)
 			{
-				AppData.TotalDatePoint += num - lastDatePoint;
+				AppData.TotalDatePoint += datePoint - lastDatePoint;
 			}
 			// Re-read from AppData, so the next delta is measured against the stored value.
 			lastDatePoint = AppData.DatePoint;
@@ -50,13 +50,12 @@ public class UIDatePoint : MonoBehaviour
 
 	private void Refresh(double value)
 	{
-		char[] array = Utils.ToMetricPrefixString(value).ToCharArray();
+		char[] chars = Utils.ToMetricPrefixString(value).ToCharArray();
 		StringBuilder stringBuilder = new StringBuilder();
-		char[] array2 = array;
 		// Each character gets a trailing space, spacing out the displayed digits.
-		foreach (char value2 in array2)
+		foreach (char c in chars)
 		{
-			stringBuilder.Append(value2);
+			stringBuilder.Append(c);
 			stringBuilder.Append(" ");
 		}
 		txtPoint.text = stringBuilder.ToString();
