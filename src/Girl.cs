@@ -65,7 +65,7 @@ public class Girl : MonoBehaviour
 		private set;
 	}
 
-	public Boolean CanAttack
+	public bool CanAttack
 	{
 		get
 		{
@@ -98,14 +98,14 @@ public class Girl : MonoBehaviour
 		private set;
 	}
 
-	private Girl.eFace face;
+	private eFace face;
 
 	private void Awake()
 	{
-		tm = base.transform;
+		tm = transform;
 		tmGirl = tm.FindChild("Girl");
-		imgBody = ((Component)tmGirl.FindChild("imgBody")).GetComponent<SpriteRenderer>();
-		attack = base.GetComponent<BaseAttack>();
+		imgBody = tmGirl.FindChild("imgBody").GetComponent<SpriteRenderer>();
+		attack = GetComponent<BaseAttack>();
 		origScale = tm.localScale;
 		// Indices 31 to 50 use the Real sprites, offset so index 31 loads Real00. Index is only
 		// set by Init, so this applies only if Init ran before Awake.
@@ -115,7 +115,7 @@ public class Girl : MonoBehaviour
 		}
 		if (animator != null)
 		{
-			deformer = ((Component)animator).GetComponent<SpriteDeformerAnimation>();
+			deformer = animator.GetComponent<SpriteDeformerAnimation>();
 		}
 	}
 
@@ -143,7 +143,7 @@ public class Girl : MonoBehaviour
 
 	public void Appear(int level, BaseAttack.OnGone callback)
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		if (Index < 31)
 		{
 			if (imgBody != null)
@@ -178,7 +178,7 @@ public class Girl : MonoBehaviour
 
 	public void Appear(bool bikini = false)
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		if (Index < 31)
 		{
 			if (imgBody != null)
@@ -204,7 +204,7 @@ public class Girl : MonoBehaviour
 	{
 		Visible = false;
 		timeAppear = 0f;
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void Damage(double damage, bool skill = false, bool gift = false)
@@ -270,7 +270,7 @@ public class Girl : MonoBehaviour
 		imgFace.color = new Color(0f, 0f, 0f, 0f);
 		timeFace = 0f;
 		// A smile stopped by Appear or by her leaving cannot reset face, so it is reset here.
-		face = Girl.eFace.Idle;
+		face = eFace.Idle;
 		while (Visible)
 		{
 			yield return new WaitForFixedUpdate();
@@ -304,12 +304,12 @@ public class Girl : MonoBehaviour
 		imgFace.color = Color.white;
 		yield return new WaitForSeconds(duration);
 		imgFace.color = Color.clear;
-		this.face = Girl.eFace.Idle;
+		this.face = eFace.Idle;
 	}
 
 	public void Anger()
 	{
-		if (base.gameObject.activeInHierarchy)
+		if (gameObject.activeInHierarchy)
 		{
 			StartCoroutine(AnimAnger());
 		}
@@ -325,7 +325,7 @@ public class Girl : MonoBehaviour
 	{
 		// Prevents stacking smile coroutines on rapid hits until the running one resets face to
 		// Idle.
-		if (face != Girl.eFace.Smile)
+		if (face != eFace.Smile)
 		{
 			StartCoroutine(AnimSmile());
 		}
@@ -333,7 +333,7 @@ public class Girl : MonoBehaviour
 
 	private IEnumerator AnimSmile()
 	{
-		face = Girl.eFace.Smile;
+		face = eFace.Smile;
 		timeFace = 1f;
 		yield return StartCoroutine(AnimFace("smile", 2f));
 	}

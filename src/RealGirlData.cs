@@ -106,20 +106,20 @@ public class RealGirlData
 	{
 		// Price is LevelX * (level+1)^LevelY, truncated. For example, LevelX 100, LevelY 2, level
 		// 2 gives 900. At MaxLevel the price is 0. MaxLevel 0 means no cap.
-		return (MaxLevel == 0 || level != MaxLevel) ? ((int)((float)LevelX * Mathf.Pow(level + 1, LevelY))) : 0;
+		return (MaxLevel == 0 || level != MaxLevel) ? ((int)(LevelX * Mathf.Pow(level + 1, LevelY))) : 0;
 	}
 
 	public float GetEffectX(int level)
 	{
 		// Linear in level. For example, StartX 2 at level 5 gives 10.
-		return (level != 0) ? ((float)StartX * (float)level) : 0f;
+		return (level != 0) ? (StartX * level) : 0f;
 	}
 
 	public float GetEffectY(int level)
 	{
 		// StartY * (level+1) / 2, raised by companion 16's EffectX percent. For example, StartY 4
 		// at level 3 gives 8, and with EffectX 25 gives 10.
-		return (level != 0) ? ((float)StartY * (float)(level + 1) * 0.5f * (1f + GirlManager.Instance.GetRealGirl(AppData.Real.DPS).EffectX * 0.01f)) : 0f;
+		return (level != 0) ? (StartY * (level + 1) * 0.5f * (1f + GirlManager.Instance.GetRealGirl(AppData.Real.DPS).EffectX * 0.01f)) : 0f;
 	}
 
 	public string Name

@@ -19,7 +19,7 @@ public class UIBonus : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void Show()
@@ -39,15 +39,15 @@ public class UIBonus : MonoBehaviour
 		long elapsed = TimeManager.CurrentTime - lastPlayed;
 		// Bonus share is elapsed/60 * 0.0001, capped at 1. For example, 3600 gives 0.6% of Bonus. The
 		// full bonus is reached at 600000 and beyond, and the result is never below 1.
-		dp = Math.Max(1.0, (double)DataManager.Girl.Bonus * (double)Mathf.Clamp01((float)elapsed / 60f * 0.0001f));
-		base.gameObject.SetActive(true);
+		dp = Math.Max(1.0, DataManager.Girl.Bonus * Mathf.Clamp01((float)elapsed / 60f * 0.0001f));
+		gameObject.SetActive(true);
 		if (!AppData.GetTutorial(AppData.TUTORIAL_BONUS_LP))
 		{
 			hand.SetActive(true);
 		}
 		else
 		{
-			iTween.ScaleTo(base.gameObject, iTween.Hash("x", 1.05f, "y", 1.05f, "time", 0.1f, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.easeInOutExpo));
+			iTween.ScaleTo(gameObject, iTween.Hash("x", 1.05f, "y", 1.05f, "time", 0.1f, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.easeInOutExpo));
 		}
 		IgaworksManager.Retention("Bonus", "Show");
 		IgaworksManager.FirstTimeExperience("Bonus", "Show");
@@ -61,7 +61,7 @@ public class UIBonus : MonoBehaviour
 		UserDataManager.SetLong("key_last_played", TimeManager.CurrentTime);
 		EffectManager.Instance.Effect(EffectManager.eType.Bonus);
 		GamePanel.Instance.EffectBonus(dp);
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		AppData.SetTutorial(AppData.TUTORIAL_BONUS_LP, true);
 		TnkAd.Plugin.Instance.actionCompleted("Bonus");
 		IgaworksManager.Retention("Bonus", "Get");
