@@ -485,8 +485,7 @@ public class AppData
 	private const string KEY_QUEST_LEVEL = "key_quest_level_{0:00}";
 	private const string KEY_LEVEL_HISTORY = "key_level_history_{0}";
 	/// <summary>
-	/// The prev key has no underscore before the index, unlike the other two. Keys does not list
-	/// it.
+	/// The prev key has no underscore before the index, unlike the other two.
 	/// </summary>
 	private const string KEY_LEVEL_HISTORY_PREV = "key_level_history_prev{0}";
 	private const string KEY_LEVEL_HISTORY_BEST = "key_level_history_best_{0}";
